@@ -82,7 +82,7 @@ namespace SPaDevToolkit.StsAdm.Commands {
 
                 foreach (Type t in types) {
                     if (t.IsClass && (!t.IsAbstract) && t.IsSubclassOf(typeof (SPaCommandInterpreter))) {
-                        CommandInterpreter commandInterpreter = new CommandInterpreter();
+                        OutputSchemas.CommandInterpreter commandInterpreter = new OutputSchemas.CommandInterpreter();
                         commandInterpreter.Type = t.FullName;
 
                         _CommandAssembly.CommandInterpreters.Add(commandInterpreter);

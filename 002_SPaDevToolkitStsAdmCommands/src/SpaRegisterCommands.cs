@@ -305,7 +305,7 @@ namespace SPaDevToolkit.StsAdm.Commands
                 {
                     // Every entry names the single interpreter class, not the template class. For
                     // example, "spa-foo" maps to the interpreter's assembly-qualified name.
-                    sb.AppendFormat("\\t<command name=\"{0}\" class=\"{1}\" />", cmdName, _CommandInterpreterType.AssemblyQualifiedName).AppendLine();
+                    sb.AppendFormat("\t<command name=\"{0}\" class=\"{1}\" />", cmdName, _CommandInterpreterType.AssemblyQualifiedName).AppendLine();
                 }
             }
             sb.AppendLine("</commands>");
@@ -406,7 +406,7 @@ namespace SPaDevToolkit.StsAdm.Commands
             }
             catch (Exception ex)
             {
-                errMessage = string.Format("Error: An exception occurred while registering in the GAC", ex.ToString());
+                errMessage = string.Format("Error: An exception occurred while registering in the GAC: {0}", ex.ToString());
                 return false;
             }
             

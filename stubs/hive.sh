@@ -1,0 +1,20 @@
+# Stand-in for a SharePoint installation (the "hive"): lays out the hive folder, points the registry value that
+# SharePoint's setup writes at it, and sets Mono's environment. Sourced by the start scripts.
+# Setting: SPA_HIVE, the hive folder (default .hive in the project root).
+ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
+export SPA_HIVE="$(mkdir -p "${SPA_HIVE:-$ROOT/.hive}" && cd "${SPA_HIVE:-$ROOT/.hive}" && pwd)"
+BIN="$ROOT/build/bin"
+[ -f "$BIN/stsadm.exe" ] || dotnet build "$ROOT/SPaDevToolkit.slnx" -v q -nologo >&2 || exit 1
+
+# A new hive gets the toolkit's own commands; what is registered later stays.
+if [ ! -d "$SPA_HIVE/CONFIG" ]; then
+    mkdir -p "$SPA_HIVE/CONFIG" "$SPA_HIVE/GAC/lib"
+    cp "$ROOT"/002_SPaDevToolkitStsAdmCommands/stsadmcommands.*.xml "$SPA_HIVE/CONFIG/"
+fi
+
+export MONO_REGISTRY_PATH="$SPA_HIVE/registry"
+KEY="$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/shared tools/web server extensions/12.0"
+mkdir -p "$KEY"
+printf '<values>\n<value name="Location" type="string">%s</value>\n</values>\n' "$SPA_HIVE" > "$KEY/values.xml"
+export MONO_GAC_PREFIX="$SPA_HIVE/GAC"
+export MONO_IOMAP=all
