@@ -1,8 +1,9 @@
 # Stand-in for a SharePoint installation (the "hive"): lays out the hive folder, points the registry value that
 # SharePoint's setup writes at it, and sets Mono's environment. Sourced by the start scripts.
-# Setting: SPA_HIVE, the hive folder (default .hive in the project root).
+# Settings: SPA_HIVE, the hive folder (default .hive in the project root); SPA_PORT, the web host's port (default 8080).
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 export SPA_HIVE="$(mkdir -p "${SPA_HIVE:-$ROOT/.hive}" && cd "${SPA_HIVE:-$ROOT/.hive}" && pwd)"
+export SPA_PORT="${SPA_PORT:-8080}"
 BIN="$ROOT/build/bin"
 [ -f "$BIN/stsadm.exe" ] || dotnet build "$ROOT/SPaDevToolkit.slnx" -v q -nologo >&2 || exit 1
 
@@ -10,6 +11,7 @@ BIN="$ROOT/build/bin"
 if [ ! -d "$SPA_HIVE/CONFIG" ]; then
     mkdir -p "$SPA_HIVE/CONFIG" "$SPA_HIVE/GAC/lib"
     cp "$ROOT"/002_SPaDevToolkitStsAdmCommands/stsadmcommands.*.xml "$SPA_HIVE/CONFIG/"
+    sed "s#@SITE@#http://127.0.0.1:$SPA_PORT#g" "$ROOT/stubs/farm.xml" > "$SPA_HIVE/farm.xml"
 fi
 
 export MONO_REGISTRY_PATH="$SPA_HIVE/registry"

@@ -69,7 +69,8 @@ namespace SPaDevToolkit.Tests
         [Fact]
         public void RegisterWithoutAHiveReportsTheMissingInstallationFolder()
         {
-            // stsadm needs the hive to find the command, so the interpreter runs here, where no registry value is set.
+            // stsadm needs the hive to find the command, so the interpreter runs here, with no registry value set.
+            TestFarm.NoHive();
             StringDictionary keyValues = new StringDictionary();
             keyValues["o"] = "spa-registercommands";
             keyValues["file"] = Commands;
@@ -111,6 +112,28 @@ namespace SPaDevToolkit.Tests
                 Assert.Equal("true", file.GetAttribute("IsRequired"));
                 Assert.StartsWith("SPaDevToolkit.StsAdm.Validators.SPaFileExistsValidatorAttribute,", file.SelectSingleNode("c:Validators/c:Validator/@Type", ns).Value);
                 Assert.Equal("true", document.SelectSingleNode("//c:Parameter[@Name='overwrite']/@IsFlag", ns).Value);
+            }
+        }
+    
+
+        [Fact]
+        public void ListSiteInfoPrintsTheSiteAndRefusesWrongUrls()
+        {
+            using (Host host = new Host())
+            {
+                host.WorkingDirectory = Host.Bin;
+                Assert.Equal(0, host.Stsadm("-o", "spa-registercommands", "-file", "SpaDevStsAdmHowTo.dll"));
+                Assert.Equal(0, host.Stsadm("-o", "listsiteinfo", "-url", "http://127.0.0.1:8080"));
+                Assert.Contains("HostName\t\t127.0.0.1", host.Output);
+                Assert.Contains("Description\t\tTeam site of the SPaDevToolkit samples", host.Output);
+                Assert.Contains("# SiteUsers\t\t4", host.Output);
+                Assert.Contains("# ContentTypes\t\t3", host.Output);
+                Assert.Contains("# Groups\t\t1", host.Output);
+
+                Assert.Equal(1, host.Stsadm("-o", "listsiteinfo", "-url", "/sites/relative"));
+                Assert.Contains("Invalid value: url.", host.Output);
+                Assert.Equal(1, host.Stsadm("-o", "listsiteinfo", "-url", "http://nosite.spadev/"));
+                Assert.Contains("The Web application at http://nosite.spadev/ could not be found.", host.Output);
             }
         }
     }
