@@ -13,6 +13,11 @@ if [ ! -d "$SPA_HIVE/CONFIG" ]; then
     cp "$ROOT"/002_SPaDevToolkitStsAdmCommands/stsadmcommands.*.xml "$SPA_HIVE/CONFIG/"
     sed "s#@SITE@#http://127.0.0.1:$SPA_PORT#g" "$ROOT/stubs/farm.xml" > "$SPA_HIVE/farm.xml"
 fi
+# The parts' features and templates are installed anew each time.
+mkdir -p "$SPA_HIVE/TEMPLATE"
+for template in "$ROOT"/0*/TEMPLATE; do
+    cp -r "$template/." "$SPA_HIVE/TEMPLATE/"
+done
 
 export MONO_REGISTRY_PATH="$SPA_HIVE/registry"
 KEY="$MONO_REGISTRY_PATH/LocalMachine/software/microsoft/shared tools/web server extensions/12.0"

@@ -15,6 +15,7 @@ namespace SPaDevToolkit.Tests
 
         public string Output;
         public string WorkingDirectory = Root;
+        public int Port = 8080;
 
         public int Stsadm(params string[] args)
         {
@@ -23,19 +24,25 @@ namespace SPaDevToolkit.Tests
 
         public int Run(string script, params string[] args)
         {
-            ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, script) + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")));
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            start.RedirectStandardError = true;
-            start.WorkingDirectory = WorkingDirectory;
-            start.EnvironmentVariables["SPA_HIVE"] = Hive;
-            using (Process process = Process.Start(start))
+            using (Process process = Start(script, args))
             {
                 var error = process.StandardError.ReadToEndAsync();
                 Output = process.StandardOutput.ReadToEnd() + error.Result;
                 process.WaitForExit();
                 return process.ExitCode;
             }
+        }
+
+        public Process Start(string script, params string[] args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, script) + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")));
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            start.RedirectStandardError = true;
+            start.WorkingDirectory = WorkingDirectory;
+            start.EnvironmentVariables["SPA_HIVE"] = Hive;
+            start.EnvironmentVariables["SPA_PORT"] = Port.ToString();
+            return Process.Start(start);
         }
 
         public string Config(string name)

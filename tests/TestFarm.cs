@@ -30,6 +30,14 @@ namespace SPaDevToolkit.Tests
             string hive = Path.Combine(Path.GetTempPath(), "spa-farm-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(hive);
             File.Copy(Path.Combine(Host.Root, "tests", "farm.xml"), Path.Combine(hive, "farm.xml"));
+            return Use(hive);
+        }
+
+        /// <summary>
+        /// Points this process's SharePoint at the hive (a start script's, say).
+        /// </summary>
+        public static string Use(string hive)
+        {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key))
                 key.SetValue("Location", hive);
             return hive;

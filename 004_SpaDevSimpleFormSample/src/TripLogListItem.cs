@@ -3,7 +3,6 @@ using System.Web;
 
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.Administration;
-using Microsoft.SharePoint.WebPartPages;
 using System.Security.Permissions;
 using SPaDevToolkit;
 

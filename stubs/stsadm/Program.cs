@@ -1,9 +1,11 @@
 // Stand-in for SharePoint's command line, stsadm.exe: finds a command in the hive's CONFIG/stsadmcommands.*.xml,
-// creates the class named there as ISPStsadmCommand and runs it.
+// creates the class named there as ISPStsadmCommand and runs it; activatefeature and deactivatefeature call a
+// feature's receiver.
 using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
+using Microsoft.SharePoint;
 using Microsoft.SharePoint.StsAdmin;
 using Microsoft.Win32;
 
@@ -45,6 +47,9 @@ namespace StsAdm
                 return -1;
             }
 
+            if (name == "activatefeature" || name == "deactivatefeature")
+                return Feature(name == "activatefeature", keyValues["filename"], keyValues["url"]);
+
             ISPStsadmCommand command = FindCommand(name);
             if (command == null)
                 return Unknown(name);
@@ -53,6 +58,47 @@ namespace StsAdm
             if (!string.IsNullOrEmpty(output))
                 Console.WriteLine(output);
             return result;
+        }
+
+        /// <summary>
+        /// Calls the receiver that the feature.xml under the hive's TEMPLATE/FEATURES names, the feature's parent
+        /// found by its Scope.
+        /// </summary>
+        private static int Feature(bool activate, string fileName, string url)
+        {
+            string file = Path.Combine(Path.Combine(Path.Combine(Hive(), "TEMPLATE"), "FEATURES"), fileName ?? string.Empty);
+            if (!File.Exists(file))
+            {
+                Console.Error.WriteLine("Failed to find the XML file at location '{0}'.", file);
+                return -1;
+            }
+            XmlDocument document = new XmlDocument();
+            document.Load(file);
+            XmlElement feature = document.DocumentElement;
+            object parent;
+            switch (feature.GetAttribute("Scope"))
+            {
+                case "Web":
+                    parent = new SPSite(url).OpenWeb();
+                    break;
+                case "Site":
+                    parent = new SPSite(url);
+                    break;
+                default:
+                    Console.Error.WriteLine("The feature's scope '{0}' is not known.", feature.GetAttribute("Scope"));
+                    return -1;
+            }
+            SPFeatureReceiverProperties properties = new SPFeatureReceiverProperties(new SPFeature(parent));
+            if (feature.GetAttribute("ReceiverClass") != string.Empty)
+            {
+                SPFeatureReceiver receiver = (SPFeatureReceiver)Activator.CreateInstance(Type.GetType(feature.GetAttribute("ReceiverClass") + ", " + feature.GetAttribute("ReceiverAssembly"), true));
+                if (activate)
+                    receiver.FeatureActivated(properties);
+                else
+                    receiver.FeatureDeactivating(properties);
+            }
+            Console.WriteLine("Operation completed successfully.");
+            return 0;
         }
 
         private static int Unknown(string name)

@@ -70,6 +70,23 @@ namespace Microsoft.SharePoint
             get { return new Uri(_Web.Url).AbsolutePath.TrimEnd('/') + "/" + Url + "/AllItems.aspx"; }
         }
 
+        public bool OnQuickLaunch
+        {
+            get { return (bool?)_Element.Attribute("OnQuickLaunch") ?? false; }
+            set { _Element.SetAttributeValue("OnQuickLaunch", value); }
+        }
+
+        public void Update()
+        {
+            Farm.Save();
+        }
+
+        public void Delete()
+        {
+            _Element.Remove();
+            Farm.Save();
+        }
+
         public SPWeb ParentWeb
         {
             get { return _Web; }

@@ -56,6 +56,11 @@ namespace Microsoft.SharePoint
             get { return new SPListCollection(this); }
         }
 
+        public SPListTemplateCollection ListTemplates
+        {
+            get { return new SPListTemplateCollection(); }
+        }
+
         public SPUserCollection AllUsers
         {
             get { return SiteUsers; }
@@ -110,6 +115,27 @@ namespace Microsoft.SharePoint
                     throw new ArgumentException("Value does not fall within the expected range.");
                 return new SPList(_Web, list);
             }
+        }
+
+        /// <summary>
+        /// Makes a list with the template's fields and, for each content type the template names, a list content
+        /// type of the web's one.
+        /// </summary>
+        public Guid Add(string title, string description, SPListTemplate template)
+        {
+            XElement metaData = template.MetaData;
+            Guid id = Guid.NewGuid();
+            XElement list = new XElement("List", new XAttribute("ID", id.ToString("B")), new XAttribute("Title", title), new XAttribute("Description", description));
+            if (metaData.Element("Fields") != null)
+                list.Add(metaData.Element("Fields").Elements("Field"));
+            foreach (XElement reference in metaData.Descendants("ContentTypeRef"))
+            {
+                SPContentType contentType = _Web.ContentTypes[new SPContentTypeId((string)reference.Attribute("ID"))];
+                list.Add(new XElement("ContentType", new XAttribute("ID", contentType.Id + "00" + Guid.NewGuid().ToString("N").ToUpperInvariant()), new XAttribute("Name", contentType.Name)));
+            }
+            _Web.Element.Add(list);
+            Farm.Save();
+            return id;
         }
 
         public IEnumerator<SPList> GetEnumerator()
