@@ -14,5 +14,7 @@ place() {
 }
 place "Lists/Sample Trip Log/Forms" "$ROOT"/004_SpaDevSimpleFormSample/src/*.as?x
 place "Lists/Sample Trip Log" "$ROOT/stubs/AllItems.aspx"
+place "Lists/Trip Approval Tasks/Forms" "$ROOT"/009_SPaDevWorkflowSample/src/*.as?x
+place "Lists/Trip Approval Tasks" "$ROOT/stubs/AllItems.aspx"
 cp "$BIN/webhost.exe" "$WEBROOT/bin/"
 exec mono "$WEBROOT/bin/webhost.exe" "$WEBROOT" "$SPA_PORT"

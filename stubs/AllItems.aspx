@@ -22,7 +22,7 @@
 <body>
     <h2><%: List.Title %></h2>
     <p><%: List.Description %></p>
-    <% foreach (SPContentType contentType in List.ContentTypes) { %>
+    <% foreach (SPContentType contentType in List.ContentTypes.Where(c => c.NewFormUrl != "")) { %>
         <a href="<%: FormLink(contentType.NewFormUrl, "&ContentTypeId=" + contentType.Id) %>">New <%: contentType.Name %></a>
     <% } %>
     <table>
