@@ -3,6 +3,7 @@
 # out the web root: bin/ with the parts' and the stand-in's assemblies, web.config, and the parts' pages at the URLs
 # the code uses.
 source "$(dirname "${BASH_SOURCE[0]}")/stubs/hive.sh"
+bash "$ROOT/stubs/postgres.sh" || exit 1
 WEBROOT="$SPA_HIVE/wwwroot"
 rm -rf "$WEBROOT"
 mkdir -p "$WEBROOT/bin"

@@ -11,12 +11,12 @@ BIN="$ROOT/build/bin"
 if [ ! -d "$SPA_HIVE/CONFIG" ]; then
     mkdir -p "$SPA_HIVE/CONFIG" "$SPA_HIVE/GAC/lib"
     cp "$ROOT"/002_SPaDevToolkitStsAdmCommands/stsadmcommands.*.xml "$SPA_HIVE/CONFIG/"
-    sed "s#@SITE@#http://127.0.0.1:$SPA_PORT#g" "$ROOT/stubs/farm.xml" > "$SPA_HIVE/farm.xml"
+    sed -e "s#@SITE@#http://127.0.0.1:$SPA_PORT#g" -e "s#@HOST@#$(hostname)#g" "$ROOT/stubs/farm.xml" > "$SPA_HIVE/farm.xml"
 fi
-# The parts' features and templates are installed anew each time.
-mkdir -p "$SPA_HIVE/TEMPLATE"
-for template in "$ROOT"/0*/TEMPLATE; do
-    cp -r "$template/." "$SPA_HIVE/TEMPLATE/"
+# The parts' features, templates and SQL scripts are installed anew each time.
+for template in "$ROOT"/0*/TEMPLATE "$ROOT"/0*/Template; do
+    mkdir -p "$SPA_HIVE/$(basename "$template")"
+    cp -r "$template/." "$SPA_HIVE/$(basename "$template")/"
 done
 
 export MONO_REGISTRY_PATH="$SPA_HIVE/registry"

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.Administration;
 using Microsoft.Practices.SharePoint.Common.Logging;
-using Northwind.ServiceObjects;
+using SPaDevToolkit.Samples.Northwind;
 using SPaDevToolkit.Diagnostics;
 
 namespace Northwind.ServiceApplication

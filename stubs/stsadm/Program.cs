@@ -6,6 +6,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
 using Microsoft.SharePoint;
+using Microsoft.SharePoint.Administration;
 using Microsoft.SharePoint.StsAdmin;
 using Microsoft.Win32;
 
@@ -83,6 +84,9 @@ namespace StsAdm
                     break;
                 case "Site":
                     parent = new SPSite(url);
+                    break;
+                case "Farm":
+                    parent = new SPWebService(SPFarm.Local);
                     break;
                 default:
                     Console.Error.WriteLine("The feature's scope '{0}' is not known.", feature.GetAttribute("Scope"));

@@ -1,4 +1,4 @@
-using Northwind.ServiceObjects;
+using SPaDevToolkit.Samples.Northwind;
 using SPaDevToolkit.Administration.UI;
 using Microsoft.SharePoint;
 using Microsoft.SharePoint.Administration;

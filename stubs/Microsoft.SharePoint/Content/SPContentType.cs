@@ -82,7 +82,7 @@ namespace Microsoft.SharePoint
 
         public void Update()
         {
-            Farm.Save();
+            FarmData.Save();
         }
     }
 

@@ -6,5 +6,7 @@ namespace Microsoft.SharePoint
     public class SPException : Exception
     {
         public SPException(string message) : base(message) { }
+
+        public SPException(string message, Exception innerException) : base(message, innerException) { }
     }
 }

@@ -44,7 +44,7 @@ namespace Microsoft.SharePoint
 
         public Guid Id
         {
-            get { return (Guid?)_Element.Attribute("ID") ?? Farm.NamedId(InternalName); }
+            get { return (Guid?)_Element.Attribute("ID") ?? FarmData.NamedId(InternalName); }
         }
 
         public string InternalName

@@ -78,13 +78,13 @@ namespace Microsoft.SharePoint
 
         public void Update()
         {
-            Farm.Save();
+            FarmData.Save();
         }
 
         public void Delete()
         {
             _Element.Remove();
-            Farm.Save();
+            FarmData.Save();
         }
 
         public SPWeb ParentWeb

@@ -121,7 +121,7 @@ namespace Microsoft.SharePoint
         /// </summary>
         public void Update()
         {
-            SPUser user = Web.SiteUsers[Farm.CurrentUser];
+            SPUser user = Web.SiteUsers[FarmData.CurrentUser];
             string userValue = user.ID + ";#" + user.LoginName;
             string now = DateTime.Now.ToString("s", CultureInfo.InvariantCulture);
             if (_Stored == null)
@@ -146,14 +146,14 @@ namespace Microsoft.SharePoint
                 _Element.SetAttributeValue(calculated.InternalName, result == null ? null : "float;#" + result.Value.ToString(CultureInfo.InvariantCulture));
             }
             _Stored.ReplaceAll(new XElement(_Element).Attributes(), new XElement(_Element).Nodes());
-            Farm.Save();
+            FarmData.Save();
         }
 
         public void Delete()
         {
             if (_Stored != null)
                 _Stored.Remove();
-            Farm.Save();
+            FarmData.Save();
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Microsoft.SharePoint
 
         internal SPListTemplateCollection()
         {
-            string features = Path.Combine(Path.Combine(Farm.Hive, "TEMPLATE"), "FEATURES");
+            string features = Path.Combine(Path.Combine(FarmData.Hive, "TEMPLATE"), "FEATURES");
             if (!Directory.Exists(features))
                 return;
             foreach (string feature in Directory.GetFiles(features, "feature.xml", SearchOption.AllDirectories))

@@ -13,9 +13,9 @@ namespace Microsoft.SharePoint
 
         public SPSite(string requestUrl)
         {
-            Farm.Refresh();
-            _RequestUrl = Farm.Trim(new Uri(requestUrl).GetLeftPart(UriPartial.Path));
-            _Element = Farm.Root.Elements("Site")
+            FarmData.Refresh();
+            _RequestUrl = FarmData.Trim(new Uri(requestUrl).GetLeftPart(UriPartial.Path));
+            _Element = FarmData.Root.Elements("Site")
                 .Where(s => IsUnder(_RequestUrl, (string)s.Attribute("Url")))
                 .OrderByDescending(s => ((string)s.Attribute("Url")).Length)
                 .FirstOrDefault();
@@ -25,7 +25,7 @@ namespace Microsoft.SharePoint
 
         internal static bool IsUnder(string url, string baseUrl)
         {
-            string root = Farm.Trim(baseUrl);
+            string root = FarmData.Trim(baseUrl);
             url = Uri.UnescapeDataString(url);
             return url == root || url.StartsWith(root + "/");
         }
@@ -52,7 +52,7 @@ namespace Microsoft.SharePoint
 
         public SPWeb RootWeb
         {
-            get { return new SPWeb(this, _Element.Elements("Web").First(w => Farm.Trim((string)w.Attribute("Url")) == Farm.Trim((string)_Element.Attribute("Url")))); }
+            get { return new SPWeb(this, _Element.Elements("Web").First(w => FarmData.Trim((string)w.Attribute("Url")) == FarmData.Trim((string)_Element.Attribute("Url")))); }
         }
 
         /// <summary>

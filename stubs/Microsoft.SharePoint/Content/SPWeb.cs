@@ -134,7 +134,7 @@ namespace Microsoft.SharePoint
                 list.Add(new XElement("ContentType", new XAttribute("ID", contentType.Id + "00" + Guid.NewGuid().ToString("N").ToUpperInvariant()), new XAttribute("Name", contentType.Name)));
             }
             _Web.Element.Add(list);
-            Farm.Save();
+            FarmData.Save();
             return id;
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for SharePoint's Microsoft.SharePoint.Utilities.SPUtility.Redirect.
+// Stand-in for SharePoint's Microsoft.SharePoint.Utilities.SPUtility: Redirect and GetGenericSetupPath.
 using System;
 using System.Web;
 
@@ -23,6 +23,14 @@ namespace Microsoft.SharePoint.Utilities
                 url = source;
             context.Response.Redirect(url, true);
             return true;
+        }
+
+        /// <summary>
+        /// The path of a file under the installation folder (the hive).
+        /// </summary>
+        public static string GetGenericSetupPath(string subDirectory)
+        {
+            return System.IO.Path.Combine(FarmData.Hive, subDirectory.Replace('\\', System.IO.Path.DirectorySeparatorChar));
         }
     }
 }

@@ -9,7 +9,7 @@ using Microsoft.Win32;
 
 namespace Microsoft.SharePoint
 {
-    internal static class Farm
+    internal static class FarmData
     {
         private static XDocument _Document;
         private static DateTime _Loaded;

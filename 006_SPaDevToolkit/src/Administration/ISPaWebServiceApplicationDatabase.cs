@@ -1,0 +1,9 @@
+namespace SPaDevToolkit.Administration
+{
+    /// <summary>
+    /// Database that belongs to a service application.
+    /// </summary>
+    public interface ISPaWebServiceApplicationDatabase
+    {
+    }
+}
