@@ -17,5 +17,7 @@ place "Lists/Sample Trip Log/Forms" "$ROOT"/004_SpaDevSimpleFormSample/src/*.as?
 place "Lists/Sample Trip Log" "$ROOT/stubs/AllItems.aspx"
 place "Lists/Trip Approval Tasks/Forms" "$ROOT"/009_SPaDevWorkflowSample/src/*.as?x
 place "Lists/Trip Approval Tasks" "$ROOT/stubs/AllItems.aspx"
+place "_admin/Northwind" "$ROOT"/008_SPaDevToolkitSamplesNorthwind/src/AdminUI/*.aspx
+place "_layouts/Northwind" "$ROOT"/008_SPaDevToolkitSamplesNorthwind/src/Solution/LAYOUTS/Northwind/*.aspx
 cp "$BIN/webhost.exe" "$WEBROOT/bin/"
 exec mono "$WEBROOT/bin/webhost.exe" "$WEBROOT" "$SPA_PORT"

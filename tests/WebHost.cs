@@ -72,6 +72,11 @@ namespace SPaDevToolkit.Tests
             }
             foreach (Match area in Regex.Matches(Page, "<textarea [^>]*name=\"([^\"]*)\"[^>]*>\r?\n?([^<]*)</textarea>"))
                 fields[WebUtility.HtmlDecode(area.Groups[1].Value)] = WebUtility.HtmlDecode(area.Groups[2].Value);
+            foreach (Match select in Regex.Matches(Page, "<select name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                Match option = Regex.Match(select.Groups[2].Value, "<option selected=\"selected\" value=\"([^\"]*)\"");
+                fields[WebUtility.HtmlDecode(select.Groups[1].Value)] = WebUtility.HtmlDecode((option.Success ? option : Regex.Match(select.Groups[2].Value, "value=\"([^\"]*)\"")).Groups[1].Value);
+            }
             foreach (KeyValuePair<string, string> value in values)
                 fields[value.Key] = value.Value;
             fields[button] = "OK";

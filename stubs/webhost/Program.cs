@@ -77,9 +77,12 @@ namespace WebHost
             return _Context.Request.HttpMethod;
         }
 
+        /// <summary>
+        /// HTTP/1.0 towards ASP.NET, so that it does not frame a flushed response in chunks of its own.
+        /// </summary>
         public override string GetHttpVersion()
         {
-            return "HTTP/1.1";
+            return "HTTP/1.0";
         }
 
         public override string GetRemoteAddress()

@@ -39,6 +39,25 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
         }
 
         /// <summary>
+        /// The first load sets up the proxy group drop-down. A post takes the database parameters
+        /// from the database section; the edit path hands them on only when the credentials changed,
+        /// else null, which leaves the database untouched.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!IsPostBack)
+            {
+                ShowHideDefaultProxyGroupDropDown();
+                return;
+            }
+            var dbSection = (ContentDatabaseSection)(object)dbSection_Northwind;
+            m_northwindDatabaseParameters = SPDatabaseParameters.CreateParameters(dbSection.DatabaseName, dbSection.DatabaseServer, dbSection.DatabaseUserName, dbSection.DatabasePassword, SPDatabaseParameterOptions.None);
+            if (IsEditMode && !DatabaseCredentialsChanged(m_northwindDatabaseParameters, ServiceApplication.NorthwindDatabase))
+                m_northwindDatabaseParameters = null;
+        }
+
+        /// <summary>
         /// Creates and provisions the application, then its proxy; any failure removes whatever was
         /// already created before rethrowing.
         /// </summary>

@@ -98,3 +98,57 @@ namespace Microsoft.SharePoint.WebControls
         }
     }
 }
+
+namespace Microsoft.SharePoint.WebControls
+{
+    /// <summary>
+    /// The database section of an administration page: server (the farm's database server unless changed), database
+    /// name, and the account (empty for the farm's).
+    /// </summary>
+    public class ContentDatabaseSection : UserControl
+    {
+        private readonly TextBox _Server = new TextBox();
+        private readonly TextBox _Name = new TextBox();
+        private readonly TextBox _UserName = new TextBox();
+        private readonly TextBox _Password = new TextBox();
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            _Server.ID = "databaseServer";
+            _Server.Text = (string)FarmData.Root.Attribute("DatabaseServer");
+            _Name.ID = "databaseName";
+            _UserName.ID = "databaseUserName";
+            _Password.ID = "databasePassword";
+            _Password.TextMode = TextBoxMode.Password;
+            Controls.Add(new LiteralControl("Database server: "));
+            Controls.Add(_Server);
+            Controls.Add(new LiteralControl("<br />Database name: "));
+            Controls.Add(_Name);
+            Controls.Add(new LiteralControl("<br />Account (empty for the farm's): "));
+            Controls.Add(_UserName);
+            Controls.Add(new LiteralControl("<br />Password: "));
+            Controls.Add(_Password);
+        }
+
+        public string DatabaseServer
+        {
+            get { return _Server.Text.Trim(); }
+        }
+
+        public string DatabaseName
+        {
+            get { return _Name.Text.Trim(); }
+        }
+
+        public string DatabaseUserName
+        {
+            get { return _UserName.Text.Trim(); }
+        }
+
+        public string DatabasePassword
+        {
+            get { return _Password.Text; }
+        }
+    }
+}
