@@ -35,7 +35,7 @@ namespace Microsoft.SharePoint.Administration
             _Name = name;
         }
 
-        public string Name
+        internal string Name
         {
             get { return _Name; }
         }

@@ -150,7 +150,7 @@ namespace Microsoft.SharePoint
     public class SPFieldUrlValue
     {
         private string _Url;
-        private string _Description;
+        private readonly string _Description;
 
         public SPFieldUrlValue()
         {
@@ -169,12 +169,6 @@ namespace Microsoft.SharePoint
         {
             get { return _Url; }
             set { _Url = value; }
-        }
-
-        public string Description
-        {
-            get { return _Description; }
-            set { _Description = value; }
         }
 
         public override string ToString()

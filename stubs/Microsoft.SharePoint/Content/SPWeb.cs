@@ -23,11 +23,6 @@ namespace Microsoft.SharePoint
             get { return _Element; }
         }
 
-        public SPSite Site
-        {
-            get { return _Site; }
-        }
-
         public string Url
         {
             get { return (string)_Element.Attribute("Url"); }
