@@ -54,7 +54,7 @@ namespace SPaDevToolkit.Tests
                 Assert.Equal("Northwind Service Proxy", (string)Assert.Single(Objects(host, "SPaDevToolkit.Samples.Northwind.NorthwindServiceProxy")).Attribute("Name"));
                 XElement[] instances = Objects(host, "SPaDevToolkit.Samples.Northwind.NorthwindServiceInstance");
                 Assert.Equal(2, instances.Length);
-                XElement local = Objects(host, "Microsoft.SharePoint.Administration.SPServer").Single(s => (string)s.Attribute("Name") == Environment.MachineName);
+                XElement local = Objects(host, "Microsoft.SharePoint.Administration.SPServer").Single(s => ((string)s.Attribute("Name")).Split('.')[0] == Environment.MachineName.Split('.')[0]);
                 Assert.Equal(new[] { "Online", "Disabled" }, instances.OrderBy(i => (Guid)i.Attribute("Parent") == (Guid)local.Attribute("Id") ? 0 : 1)
                     .Select(i => i.Elements("Field").Single(f => (string)f.Attribute("Name") == "SPPersistedObject._Status").Value));
                 XElement farm = Assert.Single(Objects(host, "Microsoft.SharePoint.Administration.SPFarm"));

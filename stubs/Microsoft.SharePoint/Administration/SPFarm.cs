@@ -68,11 +68,11 @@ namespace Microsoft.SharePoint.Administration
         private SPServerRole _Role;
 
         /// <summary>
-        /// The farm's server of this machine's name.
+        /// The farm's server of this machine's name (its host name, or the first part of it).
         /// </summary>
         public static SPServer Local
         {
-            get { return SPFarm.Local.Servers.FirstOrDefault(s => string.Equals(s.Name, Environment.MachineName, StringComparison.OrdinalIgnoreCase)); }
+            get { return SPFarm.Local.Servers.FirstOrDefault(s => string.Equals(s.Name.Split('.')[0], Environment.MachineName.Split('.')[0], StringComparison.OrdinalIgnoreCase)); }
         }
 
         public SPServerRole Role
