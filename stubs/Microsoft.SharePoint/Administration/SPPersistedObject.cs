@@ -72,11 +72,6 @@ namespace Microsoft.SharePoint.Administration
             get { return GetType().FullName; }
         }
 
-        public SPPersistedObject Parent
-        {
-            get { return Store.Get(_ParentId); }
-        }
-
         public SPFarm Farm
         {
             get { return SPFarm.Local; }

@@ -173,11 +173,6 @@ namespace Microsoft.SharePoint.Administration
             get { return _Service; }
         }
 
-        public SPServer Server
-        {
-            get { return (SPServer)Parent; }
-        }
-
         /// <summary>
         /// Starts the instance on its server.
         /// </summary>
