@@ -1,6 +1,8 @@
 using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
+using SPaDevToolkit.StsAdm;
+using SPaDevToolkit.StsAdm.Validators;
 using Xunit;
 
 namespace SPaDevToolkit.Tests
@@ -121,8 +123,8 @@ namespace SPaDevToolkit.Tests
         {
             using (Host host = new Host())
             {
-                host.WorkingDirectory = Host.Bin;
-                Assert.Equal(0, host.Stsadm("-o", "spa-registercommands", "-file", "SpaDevStsAdmHowTo.dll"));
+                Assert.Equal(0, host.Stsadm("-o", "spa-registercommands", "-file", "build/bin/SpaDevStsAdmHowTo.dll"));
+                Assert.True(File.Exists(host.Config("SpaDevStsAdmHowTo")));
                 Assert.Equal(0, host.Stsadm("-o", "listsiteinfo", "-url", "http://127.0.0.1:8080"));
                 Assert.Contains("HostName\t\t127.0.0.1", host.Output);
                 Assert.Contains("Description\t\tTeam site of the SPaDevToolkit samples", host.Output);
@@ -134,7 +136,49 @@ namespace SPaDevToolkit.Tests
                 Assert.Contains("Invalid value: url.", host.Output);
                 Assert.Equal(1, host.Stsadm("-o", "listsiteinfo", "-url", "http://nosite.spadev/"));
                 Assert.Contains("The Web application at http://nosite.spadev/ could not be found.", host.Output);
+
+                Assert.Equal(0, host.Stsadm("-o", "spa-unregistercommands", "-file", "build/bin/SpaDevStsAdmHowTo.dll"));
+                Assert.False(File.Exists(host.Config("SpaDevStsAdmHowTo")));
+                Assert.NotEqual(0, host.Stsadm("-o", "listsiteinfo", "-url", "http://127.0.0.1:8080"));
+                Assert.Contains("The operation 'listsiteinfo' is not known.", host.Output);
             }
+        }
+
+        [Fact]
+        public void InterpreterAppliesInheritedValidatorsAndReportsTheCommandsException()
+        {
+            string output;
+            StringDictionary keyValues = new StringDictionary();
+            keyValues["count"] = "abc";
+            Assert.Equal(1, new CountInterpreter().Run("spa-count", keyValues, out output));
+            Assert.StartsWith("Invalid value: count.", output);
+
+            keyValues["count"] = "5";
+            Assert.Equal(1, new CountInterpreter().Run("spa-count", keyValues, out output));
+            Assert.StartsWith("SPaDev Command Interepreter: An exception was raised by the command: SPaDevToolkit.StsAdm.SPaCommandException: Counted 5", output);
+        }
+    }
+
+    public class CountInterpreter : SPaCommandInterpreter
+    {
+    }
+
+    public class CountBase
+    {
+        [SPaParameter("count")]
+        [SPaIntValidator]
+        public virtual string Count { get; set; }
+    }
+
+    [SPaCommand("spa-count")]
+    public class CountCommand : CountBase, ISPaCommandTemplate
+    {
+        [SPaParameter("count")]
+        public override string Count { get; set; }
+
+        public int Run(string command, out string output)
+        {
+            throw new SPaCommandException("Counted " + Count);
         }
     }
 }

@@ -203,7 +203,7 @@ namespace SPaDevToolkit.StsAdm
                         SPaParameterAttribute parameterAttribute = attributes[0] as SPaParameterAttribute;
                         // The inherit flag lets validators declared on an overridden base property
                         // still apply.
-                        object[] validatorAttributes = property.GetCustomAttributes(typeof(SPaParameterValidatorAttribute), true);
+                        object[] validatorAttributes = Attribute.GetCustomAttributes(property, typeof(SPaParameterValidatorAttribute), true);
 
                         // deal with parameters requiring a flag
                         string value;
@@ -367,9 +367,12 @@ namespace SPaDevToolkit.StsAdm
 
             try
             {
-                // Exceptions from the command reach here wrapped in TargetInvocationException, so
-                // even SPaCommandException lands in the general handler.
                 returnValue = (int)t.InvokeMember("Run", BindingFlags.InvokeMethod, null, commandObject, paramValues, mods, null, null);
+            }
+            catch (TargetInvocationException tiex) when (tiex.InnerException is SPaCommandException)
+            {
+                // The command's own exception arrives wrapped by the reflection call.
+                throw tiex.InnerException;
             }
             catch (SPaCommandException sppCmdEx)
             {

@@ -55,11 +55,10 @@ namespace SPaDevToolkit.StsAdm.Commands {
                     string spConfigPath = Path.Combine(sharePointInstallationFolder, "CONFIG");
 
                     string configFilename;
-                    // Without a configuration name, the name is derived from the file name: "My
-                    // Cmds.dll" becomes "stsadmcommands.MyCmds.xml". A full path in the file name
-                    // ends up inside the derived name.
+                    // Without a configuration name, the name is derived from the file's own name: "My
+                    // Cmds.dll" becomes "stsadmcommands.MyCmds.xml".
                     if (string.IsNullOrEmpty(_ConfigurationName)) {
-                        configFilename = "stsadmcommands." + _Filename.Replace(" ", "").Replace(".dll", "").Trim() + ".xml";
+                        configFilename = "stsadmcommands." + Path.GetFileName(_Filename).Replace(" ", "").Replace(".dll", "").Trim() + ".xml";
                     }
                     else {
                         configFilename = "stsadmcommands." + _ConfigurationName + ".xml";

@@ -172,7 +172,7 @@ namespace SPaDevToolkit.StsAdm.Commands {
                         // Validator attributes are found including inherited ones, and the cast
                         // holds because GetCustomAttributes returns an array of the requested
                         // type.
-                        SPaParameterValidatorAttribute[] validatorAttObjects = (SPaParameterValidatorAttribute[]) propertyInfo.GetCustomAttributes(typeof (SPaParameterValidatorAttribute), true);
+                        SPaParameterValidatorAttribute[] validatorAttObjects = (SPaParameterValidatorAttribute[]) Attribute.GetCustomAttributes(propertyInfo, typeof (SPaParameterValidatorAttribute), true);
 
                         foreach (SPaParameterValidatorAttribute validatorAtt in validatorAttObjects) {
                             Validator val = new Validator();

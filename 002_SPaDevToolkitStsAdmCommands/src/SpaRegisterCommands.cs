@@ -338,10 +338,10 @@ namespace SPaDevToolkit.StsAdm.Commands
 
                     string fileName = string.Empty;
 
-                    // Without -configname, spaces and ".dll" are removed from the -file value. For
+                    // Without -configname, spaces and ".dll" are removed from the file's own name. For
                     // example, "My Cmds.dll" gives "stsadmcommands.MyCmds.xml".
                     if (string.IsNullOrEmpty(_ConfigurationName))
-                        fileName = "stsadmcommands." + _Filename.Replace(" ", "").Replace(".dll", "").Trim() + ".xml";
+                        fileName = "stsadmcommands." + Path.GetFileName(_Filename).Replace(" ", "").Replace(".dll", "").Trim() + ".xml";
                     else
                         fileName = "stsadmcommands." + _ConfigurationName + ".xml";
 
