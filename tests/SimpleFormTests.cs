@@ -54,6 +54,7 @@ namespace SPaDevToolkit.Tests
 
                 web.Get(Form + list + "&mode=New");
                 Assert.Equal(200, web.Status);
+                Assert.Contains(">New</span></h2>", web.Page);
                 Assert.Contains("value=\"" + DateTime.Today.ToString("yyyy-MM-dd") + "\" name=\"" + Control + "dtTripDate\"", web.Page);
                 Dictionary<string, string> values = new Dictionary<string, string>
                 {
@@ -86,6 +87,7 @@ namespace SPaDevToolkit.Tests
                 Assert.Equal("Open", trip.TripApprovalStatus);
 
                 web.Get(Form + list + "&mode=Edit&ID=1");
+                Assert.Contains(">Edit</span></h2>", web.Page);
                 Assert.Contains("value=\"Customer visit\" name=\"" + Control + "txtPurpose\"", web.Page);
                 Assert.Contains("value=\"SPADEV\\alice,SPADEV\\bob\" name=\"" + Control + "ppMetWith\"", web.Page);
                 Assert.Contains("value=\"Personal\" checked=\"checked\"", web.Page);
@@ -96,6 +98,7 @@ namespace SPaDevToolkit.Tests
                 Assert.Single(TripLog(web.Host).Elements("Item"));
 
                 web.Get(Form + list + "&mode=Display&ID=1");
+                Assert.Contains(">Display</span></h2>", web.Page);
                 Assert.Contains("value=\"Follow-up visit\" name=\"" + Control + "txtPurpose\" disabled=\"disabled\"", web.Page);
                 Assert.DoesNotContain(Control + "cmdOK", web.Page);
                 Assert.Contains("value=\"Close\"", web.Page);

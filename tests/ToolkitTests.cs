@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Microsoft.SharePoint;
 using Xunit;
@@ -64,6 +66,12 @@ namespace SPaDevToolkit.Tests
             Assert.Equal(12.5, trip.Miles);
             Assert.Equal(new[] { @"SPADEV\alice", @"SPADEV\bob" }, trip.People);
             Assert.Equal(@"SPADEV\bob", trip.LastModifiedByLoginName);
+            Assert.Equal("Bob Stone", trip.LastModifiedByDisplayName);
+            Assert.Equal(new DateTime(2008, 7, 3, 11, 0, 0), trip.LastModifiedDate);
+            Assert.Equal(@"SPADEV\alice", trip.CreatedByLoginName);
+            Assert.Equal("Alice Walker", trip.CreatedByDisplayName);
+            Assert.Equal(new DateTime(2008, 7, 2, 10, 0, 0), trip.CreatedDate);
+            Assert.Equal("0x0100AA", trip.ContentTypeID);
         }
 
         [Fact]
@@ -124,6 +132,16 @@ namespace SPaDevToolkit.Tests
             Assert.Equal(new DateTime(2008, 7, 4), SPaFieldConverter.GetDateTimeField(item, "Day"));
             Assert.True(SPaFieldConverter.GetBooleanField(item, "Done"));
             Assert.Equal(15.5m, SPaFieldConverter.GetCalculatedField(item, "Half", typeof(decimal)));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(15.5m, new SPaFieldCalculatedConverter().GetField(item, "Half", typeof(decimal), CultureInfo.InvariantCulture));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             Assert.Equal(Visit.Other, SPaFieldConverter.GetChoiceField(item, "Visit", typeof(Visit)));
             SPaChoiceFieldValue choice = SPaFieldConverter.GetChoiceField(item, "Visit");
             Assert.Equal("Other", choice.Value);
@@ -141,13 +159,17 @@ namespace SPaDevToolkit.Tests
             Assert.Equal(new[] { @"SPADEV\bob", @"SPADEV\administrator" }, SPaFieldConverter.GetMultiUserFieldLoginNameAsArray(item, "People"));
             Assert.Equal("Bob Stone,Administrator", SPaFieldConverter.GetMultiUserFieldDisplayNameAsString(item, "People"));
             Assert.Equal("http://example.org/review", SPaFieldConverter.GetUrlField(item, "Link"));
+            SPaFieldConverter urlConverter = new SPaFieldUrlConverter();
+            Assert.True(urlConverter.CanGetField(item, "Link", typeof(string)));
 
-            // Clearing: the multi-lookup reads back empty, the user null.
+            // Clearing: the multi-lookup reads back empty, the user null, the users an empty string.
             SPaFieldConverter.SetMultiLookupField(item, "Places", null);
             SPaFieldConverter.SetUserFieldLoginName(item, "Owner", "");
+            SPaFieldConverter.SetMultiUserFieldLoginNameAsString(item, "People", null);
             item.Update();
             item = TestFarm.Item("Trips", 1);
             Assert.Empty(SPaFieldConverter.GetMultiLookupField(item, "Places"));
+            Assert.Equal("", SPaFieldConverter.GetMultiUserFieldLoginNameAsString(item, "People"));
             Assert.Null(SPaFieldConverter.GetUserFieldLoginName(item, "Owner"));
         }
 
@@ -192,6 +214,16 @@ namespace SPaDevToolkit.Tests
             Assert.Equal(@"SPADEV\bob", read.AssignedTo);
             XElement stored = XDocument.Load(Path.Combine(hive, "farm.xml")).Descendants("Item").Single(i => (string)i.Attribute("Title") == "Approve the trip");
             Assert.Equal("Approve", stored.Elements("Property").Single(p => (string)p.Attribute("Name") == "Command_ForHash").Attribute("Value").Value);
+
+            // A new task needs no priority and no status.
+            TaskItem created = TaskItem.CreateListItem(TestFarm.Tasks);
+            created.Title = "Book the hotel";
+            created.AssignedTo = @"SPADEV\alice";
+            created.DueDate = new DateTime(2008, 7, 12);
+            created.Save();
+            read = TaskItem.GetListItem(TestFarm.Tasks, created.ID);
+            Assert.Equal("Book the hotel", read.Title);
+            Assert.Null(read.Status.Value);
         }
     }
 }

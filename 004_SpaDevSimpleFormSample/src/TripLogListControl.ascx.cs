@@ -52,6 +52,7 @@ namespace SpaDevSimpleFormSample
         {
             base.Page_Load(sender, e);
             SetVisibility(lblErrorMsg, false);
+            lblFormMode.Text = EditMode.ToString();
             if (!IsPostBack)
             {
                 // Initialize the form control with record's values

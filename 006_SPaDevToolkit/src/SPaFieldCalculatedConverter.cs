@@ -64,43 +64,41 @@ namespace SPaDevToolkit
                 switch (Type.GetTypeCode(destinationType))
                 {
                     case TypeCode.Boolean:
-                        return Convert.ToBoolean(fieldValue);
+                        return Convert.ToBoolean(fieldValue, culture);
                     case TypeCode.Byte:
-                        return Convert.ToByte(fieldValue);
+                        return Convert.ToByte(fieldValue, culture);
                     case TypeCode.Char:
-                        return Convert.ToChar(fieldValue);
+                        return Convert.ToChar(fieldValue, culture);
                     case TypeCode.DBNull:
                         throw new InvalidCastException();
                     case TypeCode.DateTime:
-                        // Number and date parsing here uses the current culture, because the
-                        // culture parameter is never passed on.
-                        return Convert.ToDateTime(fieldValue);
+                        return Convert.ToDateTime(fieldValue, culture);
                     case TypeCode.Decimal:
-                        return Convert.ToDecimal(fieldValue);
+                        return Convert.ToDecimal(fieldValue, culture);
                     case TypeCode.Double:
-                        return Convert.ToDouble(fieldValue);
+                        return Convert.ToDouble(fieldValue, culture);
                     case TypeCode.Empty:
                         throw new InvalidCastException();
                     case TypeCode.Int16:
-                        return Convert.ToInt16(fieldValue);
+                        return Convert.ToInt16(fieldValue, culture);
                     case TypeCode.Int32:
-                        return Convert.ToInt32(fieldValue);
+                        return Convert.ToInt32(fieldValue, culture);
                     case TypeCode.Int64:
-                        return Convert.ToInt64(fieldValue);
+                        return Convert.ToInt64(fieldValue, culture);
                     case TypeCode.Object:
                         throw new InvalidCastException();
                     case TypeCode.SByte:
-                        return Convert.ToSByte(fieldValue);
+                        return Convert.ToSByte(fieldValue, culture);
                     case TypeCode.Single:
-                        return Convert.ToSingle(fieldValue);
+                        return Convert.ToSingle(fieldValue, culture);
                     case TypeCode.String:
-                        return Convert.ToString(fieldValue);
+                        return Convert.ToString(fieldValue, culture);
                     case TypeCode.UInt16:
-                        return Convert.ToUInt16(fieldValue);
+                        return Convert.ToUInt16(fieldValue, culture);
                     case TypeCode.UInt32:
-                        return Convert.ToUInt32(fieldValue);
+                        return Convert.ToUInt32(fieldValue, culture);
                     case TypeCode.UInt64:
-                        return Convert.ToUInt64(fieldValue);
+                        return Convert.ToUInt64(fieldValue, culture);
                     default:
                         throw new InvalidCastException();
                 }

@@ -106,9 +106,9 @@ namespace SPaDevToolkit
         {
             if ( CanGetField(listItem, fieldName, destinationType))
             {
-                // An empty field always returns an empty array, even when a string was requested.
+                // An empty field gives an empty string or an empty array, as requested.
                 if (listItem[fieldName] == null)
-                    return new string[] { };
+                    return destinationType.Equals(typeof(string)) ? (object)string.Empty : new string[] { };
 
                 SPFieldUserValueCollection values = (SPFieldUserValueCollection)listItem[fieldName];
                 StringBuilder sb = new StringBuilder();

@@ -20,11 +20,7 @@ namespace SPaDevToolkit
                 return false;
         }
 
-        /// <summary>
-        /// This is declared virtual, not override, so calls made through the base converter type do
-        /// not reach it.
-        /// </summary>
-        public virtual bool CanGetField(SPListItem listItem, string fieldName, System.Type destinationType)
+        public override bool CanGetField(SPListItem listItem, string fieldName, System.Type destinationType)
         {
             CheckField(listItem, fieldName);
 

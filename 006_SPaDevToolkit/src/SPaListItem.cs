@@ -236,14 +236,18 @@ namespace SPaDevToolkit
 		{
 			T spaListItem = new T();
 
-			// This overload fills in fewer properties than the other GetListItem: the creator, the
-			// last-modified display name and date, and ContentTypeID are left at their defaults.
 			spaListItem.ParentList = new SPaListInfo(listItem.ParentList.ID, listItem.ParentList.ParentWeb.Url);
 			spaListItem.ID = listItem.ID;
 			spaListItem.UniqueID = listItem.UniqueId;
 			spaListItem.Fields = new SPaFieldCollection(listItem.Fields);
 
 			spaListItem.LastModifiedByLoginName = (string)(new SPaFieldUserConverter()).GetField(listItem, "Editor", typeof(string));
+			spaListItem.LastModifiedByDisplayName = SPaFieldConverter.GetUserFieldDisplayName(listItem, "Editor");
+			spaListItem.LastModifiedDate = SPaFieldConverter.GetDateTimeField(listItem, "Last_x0020_Modified");
+			spaListItem.CreatedByLoginName = SPaFieldConverter.GetUserFieldLoginName(listItem, "Author");
+			spaListItem.CreatedByDisplayName = SPaFieldConverter.GetUserFieldDisplayName(listItem, "Author");
+			spaListItem.CreatedDate = SPaFieldConverter.GetDateTimeField(listItem, "Created");
+			spaListItem.ContentTypeID = listItem.ContentType.Id.ToString();
 
 			spaListItem.SetProperties(listItem);
 

@@ -87,10 +87,9 @@ namespace SPaDevToolkit
 
 		protected override void SetFields(SPListItem listItem)
 		{
-			// If Priority or Status is null, this line throws, and so does the next one. An item
-			// made by CreateListItem leaves both null until they are set.
-			SPaFieldConverter.SetChoiceField(listItem, "Priority", _Priority.Value);
-			SPaFieldConverter.SetChoiceField(listItem, "Status", _Status.Value);
+			// A null Priority or Status (as CreateListItem leaves them) leaves the field empty.
+			SPaFieldConverter.SetChoiceField(listItem, "Priority", (string)_Priority);
+			SPaFieldConverter.SetChoiceField(listItem, "Status", (string)_Status);
 			SPaFieldConverter.SetDoubleField(listItem, "PercentComplete", _PercentComplete);
 			// AssignedTo holds a login name, not a display name.
 			SPaFieldConverter.SetUserFieldLoginName(listItem, "AssignedTo", _AssignedTo);

@@ -120,8 +120,8 @@ namespace SPaDevToolkit
 
     protected virtual void SetTaskFields(Hashtable ht)
     {
-      SetTaskField("Priority", Priority.Value, ht);
-      SetTaskField("Status", Status.Value, ht);
+      SetTaskField("Priority", (string)Priority, ht);
+      SetTaskField("Status", (string)Status, ht);
       SetTaskField("PercentComplete", PercentComplete, ht);
 
       using (SPSite site = new SPSite(ParentList.WebUrl))
