@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Npgsql;
 using Xunit;
 
 namespace SPaDevToolkit.Tests
@@ -73,6 +74,9 @@ namespace SPaDevToolkit.Tests
 
                 string edit = CreatePage + "?ID=" + (string)application.Attribute("Id") + "&Mode=Edit";
                 web.Get(edit);
+                Assert.Contains("value=\"" + name + "\" name=\"txtBoxServiceName\"", web.Page);
+                Assert.Contains("value=\"127.0.0.1\" name=\"dbSection_Northwind$databaseServer\"", web.Page);
+                Assert.Contains("value=\"" + database + "\" name=\"dbSection_Northwind$databaseName\"", web.Page);
                 web.Post(edit, new Dictionary<string, string> { { "txtBoxServiceName", name + " Renamed" }, { "appPoolSection$newPoolName", "Northwind Pool" } }, "btnOK");
                 Assert.Contains("Please wait while the service application is updated", web.Page);
                 application = Assert.Single(Objects(web, "SPaDevToolkit.Samples.Northwind.NorthwindApplication"));
@@ -83,14 +87,27 @@ namespace SPaDevToolkit.Tests
                 Assert.Null(Field(stored, "SPDatabase._Username"));
                 Assert.Equal(new[] { "orders", "products" }, NorthwindTests.Tables(database));
 
+                // The pool stays selected, and the name is trimmed.
                 web.Get(edit);
-                web.Post(edit, new Dictionary<string, string> { { "txtBoxServiceName", name }, { "dbSection_Northwind$databaseUserName", "spadev" }, { "dbSection_Northwind$databasePassword", "spadev" } }, "btnOK");
+                Assert.Contains("<option selected=\"selected\" value=\"Northwind Pool\">", web.Page);
+                web.Post(edit, new Dictionary<string, string> { { "txtBoxServiceName", " " + name + " " }, { "dbSection_Northwind$databaseUserName", "spadev" }, { "dbSection_Northwind$databasePassword", "spadev" } }, "btnOK");
                 Assert.Equal("spadev", Field(Assert.Single(Objects(web, "SPaDevToolkit.Samples.Northwind.NorthwindDatabase")), "SPDatabase._Username"));
+                application = Assert.Single(Objects(web, "SPaDevToolkit.Samples.Northwind.NorthwindApplication"));
+                Assert.Equal(name, (string)application.Attribute("Name"));
+                Assert.Equal((string)pool.Attribute("Id"), Field(application, "SPIisWebServiceApplication._ApplicationPool"));
 
+                using (NpgsqlConnection connection = new NpgsqlConnection("Host=127.0.0.1;Username=spadev;Password=spadev;Pooling=false;Database=" + database))
+                using (NpgsqlCommand command = new NpgsqlCommand("INSERT INTO products (product_name) VALUES (@name), (@name); INSERT INTO orders (customer_id) VALUES (@customer)", connection))
+                {
+                    command.Parameters.AddWithValue("name", "Chai");
+                    command.Parameters.AddWithValue("customer", "ALFKI");
+                    connection.Open();
+                    command.ExecuteNonQuery();
+                }
                 web.Get("/_admin/Northwind/ManageNorthwindApplication.aspx?ID=" + (string)application.Attribute("Id"));
                 Assert.Equal(200, web.Status);
-                Assert.Contains("id=\"lblNumProducts\"", web.Page);
-                Assert.Contains("id=\"lblNumOrders\"", web.Page);
+                Assert.Contains("<span id=\"lblNumProducts\">2</span>", web.Page);
+                Assert.Contains("<span id=\"lblNumOrders\">1</span>", web.Page);
                 web.Get("/_layouts/Northwind/ApplicationPage1.aspx");
                 Assert.Equal(200, web.Status);
                 Assert.Contains("<h2>Northwind</h2>", web.Page);

@@ -67,6 +67,11 @@ namespace SPaDevToolkit.Tests
 
                 Assert.Equal(0, host.Stsadm("-o", "deactivatefeature", "-filename", Feature, "-url", "http://127.0.0.1:8080"));
                 Assert.Empty(Objects(host, "SPaDevToolkit.Samples.Northwind."));
+
+                Assert.Equal(0, host.Stsadm("-o", "activatefeature", "-filename", Feature, "-url", "http://127.0.0.1:8080"));
+                Assert.Equal(0, host.Stsadm("-o", "uninstallfeature", "-filename", Feature));
+                Assert.Empty(Objects(host, "SPaDevToolkit.Samples.Northwind."));
+                Assert.DoesNotContain(Assert.Single(Objects(host, "Microsoft.SharePoint.Administration.SPFarm")).Descendants("Entry"), e => (string)e.Attribute("Key") == "SPaDevToolkit.DiagnosticsArea.Northwind");
             }
         }
 
@@ -116,6 +121,15 @@ namespace SPaDevToolkit.Tests
                 Assert.False(DatabaseExists(name + "_Northwind"));
                 Assert.Empty(service.Applications);
                 Assert.Empty(Objects(host, "SPaDevToolkit.Samples.Northwind.NorthwindDatabase"));
+
+                // PostgreSQL keeps the first 63 bytes of a longer database name.
+                string longName = "Northwind Service Application for the Sales Department " + name.Substring(5);
+                NorthwindApplication longApplication = (NorthwindApplication)service.CreateApplication(longName, typeof(NorthwindApplication), context);
+                longApplication.Provision();
+                Assert.True(DatabaseExists((longName + "_Northwind").Substring(0, 63)));
+                longApplication.Unprovision(true);
+                longApplication.Delete();
+                Assert.False(DatabaseExists((longName + "_Northwind").Substring(0, 63)));
 
                 farm.GetObject(NorthwindServiceProxy.DefaultName, farm.Id, typeof(NorthwindServiceProxy)).Delete();
                 Assert.Throws<InvalidOperationException>(() => service.CreateProxy(name, application, context));

@@ -85,7 +85,7 @@ namespace SPaDevToolkit.Samples.Northwind
             }
             catch (Exception exc)
             {
-                Logger.WriteException(exc, "Error deleting Northwind Application Database", 0, EventSeverity.Error, AreaNames.Northwind, CategoryNames.Service);
+                Logger.WriteException(exc, "Error provisioning Northwind Application Database", 0, EventSeverity.Error, AreaNames.Northwind, CategoryNames.Service);
                 throw;
             }
         }

@@ -1,5 +1,5 @@
-// Stand-in for SharePoint's feature receiver classes: stsadm's activatefeature and deactivatefeature call the receiver
-// that a feature.xml names, with the feature's parent (by its Scope) in the properties.
+// Stand-in for SharePoint's feature receiver classes: stsadm's activatefeature, deactivatefeature, installfeature and
+// uninstallfeature call the receiver that a feature.xml names, with the feature's parent (by its Scope) in the properties.
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("stsadm")]

@@ -1,6 +1,6 @@
 // Stand-in for SharePoint's command line, stsadm.exe: finds a command in the hive's CONFIG/stsadmcommands.*.xml,
-// creates the class named there as ISPStsadmCommand and runs it; activatefeature and deactivatefeature call a
-// feature's receiver.
+// creates the class named there as ISPStsadmCommand and runs it; activatefeature, deactivatefeature, installfeature and
+// uninstallfeature call a feature's receiver.
 using System;
 using System.Collections.Specialized;
 using System.IO;
@@ -48,8 +48,8 @@ namespace StsAdm
                 return -1;
             }
 
-            if (name == "activatefeature" || name == "deactivatefeature")
-                return Feature(name == "activatefeature", keyValues["filename"], keyValues["url"]);
+            if (name == "activatefeature" || name == "deactivatefeature" || name == "installfeature" || name == "uninstallfeature")
+                return Feature(name, keyValues["filename"], keyValues["url"]);
 
             ISPStsadmCommand command = FindCommand(name);
             if (command == null)
@@ -65,7 +65,7 @@ namespace StsAdm
         /// Calls the receiver that the feature.xml under the hive's TEMPLATE/FEATURES names, the feature's parent
         /// found by its Scope.
         /// </summary>
-        private static int Feature(bool activate, string fileName, string url)
+        private static int Feature(string operation, string fileName, string url)
         {
             string file = Path.Combine(Path.Combine(Path.Combine(Hive(), "TEMPLATE"), "FEATURES"), fileName ?? string.Empty);
             if (!File.Exists(file))
@@ -96,10 +96,14 @@ namespace StsAdm
             if (feature.GetAttribute("ReceiverClass") != string.Empty)
             {
                 SPFeatureReceiver receiver = (SPFeatureReceiver)Activator.CreateInstance(Type.GetType(feature.GetAttribute("ReceiverClass") + ", " + feature.GetAttribute("ReceiverAssembly"), true));
-                if (activate)
+                if (operation == "activatefeature")
                     receiver.FeatureActivated(properties);
-                else
+                else if (operation == "deactivatefeature")
                     receiver.FeatureDeactivating(properties);
+                else if (operation == "installfeature")
+                    receiver.FeatureInstalled(properties);
+                else
+                    receiver.FeatureUninstalling(properties);
             }
             Console.WriteLine("Operation completed successfully.");
             return 0;

@@ -39,19 +39,28 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
         }
 
         /// <summary>
-        /// The first load sets up the proxy group drop-down. A post takes the database parameters
+        /// The first load sets up the proxy group drop-down, and in Edit mode shows the application's
+        /// name, pool and database. A post takes the database parameters
         /// from the database section; the edit path hands them on only when the credentials changed,
         /// else null, which leaves the database untouched.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            var dbSection = (ContentDatabaseSection)(object)dbSection_Northwind;
             if (!IsPostBack)
             {
                 ShowHideDefaultProxyGroupDropDown();
+                if (IsEditMode)
+                {
+                    NorthwindApplication application = ServiceApplication;
+                    txtBoxServiceName.Text = application.Name;
+                    ((IisWebServiceApplicationPoolSection)(object)appPoolSection).SetSelectedApplicationPool(application.ApplicationPool);
+                    dbSection.DatabaseServer = application.NorthwindDatabase.ServiceInstance.NormalizedDataSource;
+                    dbSection.DatabaseName = application.NorthwindDatabase.Name;
+                }
                 return;
             }
-            var dbSection = (ContentDatabaseSection)(object)dbSection_Northwind;
             m_northwindDatabaseParameters = SPDatabaseParameters.CreateParameters(dbSection.DatabaseName, dbSection.DatabaseServer, dbSection.DatabaseUserName, dbSection.DatabasePassword, SPDatabaseParameterOptions.None);
             if (IsEditMode && !DatabaseCredentialsChanged(m_northwindDatabaseParameters, ServiceApplication.NorthwindDatabase))
                 m_northwindDatabaseParameters = null;
@@ -141,8 +150,7 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
             {
                 longOperation.LeadingHTML = "Please wait while the service application is updated";
                 longOperation.Begin();
-                // Unlike creation, the name is not trimmed here.
-                var applicationName = txtBoxServiceName.Text;
+                var applicationName = txtBoxServiceName.Text.Trim();
                 SPIisWebServiceApplicationPool spIisWebServiceApplicationPool = ((IisWebServiceApplicationPoolSection)(object)appPoolSection).GetOrCreateApplicationPool();
 
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Npgsql;
 
 namespace Microsoft.SharePoint.Administration
@@ -239,10 +240,20 @@ namespace Microsoft.SharePoint.Administration
             using (NpgsqlConnection connection = new NpgsqlConnection(Maintenance(builder)))
             using (NpgsqlCommand command = new NpgsqlCommand("SELECT count(*) FROM pg_database WHERE datname = @name", connection))
             {
-                command.Parameters.AddWithValue("name", builder.Database);
+                command.Parameters.AddWithValue("name", KeptName(builder.Database));
                 connection.Open();
                 return (long)command.ExecuteScalar() > 0;
             }
+        }
+
+        /// <summary>
+        /// The name PostgreSQL keeps of a longer one: its first 63 bytes, in whole characters.
+        /// </summary>
+        private static string KeptName(string name)
+        {
+            while (Encoding.UTF8.GetByteCount(name) > 63)
+                name = name.Substring(0, name.Length - (char.IsLowSurrogate(name[name.Length - 1]) ? 2 : 1));
+            return name;
         }
 
         internal static string ConnectionString(string server, string database, string username, string password)

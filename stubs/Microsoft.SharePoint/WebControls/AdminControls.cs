@@ -96,6 +96,11 @@ namespace Microsoft.SharePoint.WebControls
             }
             return pool;
         }
+
+        public void SetSelectedApplicationPool(SPIisWebServiceApplicationPool pool)
+        {
+            _ExistingPools.SelectedValue = pool.Name;
+        }
     }
 }
 
@@ -134,11 +139,13 @@ namespace Microsoft.SharePoint.WebControls
         public string DatabaseServer
         {
             get { return _Server.Text.Trim(); }
+            set { _Server.Text = value; }
         }
 
         public string DatabaseName
         {
             get { return _Name.Text.Trim(); }
+            set { _Name.Text = value; }
         }
 
         public string DatabaseUserName
