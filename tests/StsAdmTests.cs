@@ -154,8 +154,14 @@ namespace SPaDevToolkit.Tests
             Assert.StartsWith("Invalid value: count.", output);
 
             keyValues["count"] = "5";
+            keyValues["Unit"] = "km";
             Assert.Equal(1, new CountInterpreter().Run("spa-count", keyValues, out output));
-            Assert.StartsWith("SPaDev Command Interepreter: An exception was raised by the command: SPaDevToolkit.StsAdm.SPaCommandException: Counted 5", output);
+            Assert.StartsWith("SPaDev Command Interepreter: An exception was raised by the command: SPaDevToolkit.StsAdm.SPaCommandException: Counted 5 km", output);
+
+            Assert.Equal(1, new CountInterpreter().Run("spa-nocount", keyValues, out output));
+            Assert.StartsWith("SPaDevToolkit Command Interpreter: Target command class 'SPaDevToolkit.Tests.NoCountCommand, SPaDevToolkit.Tests", output);
+            Assert.Equal(1, new CountInterpreter().Run("spa-none", keyValues, out output));
+            Assert.Equal("SPaDevToolkit Command Interpreter: Unknown command 'spa-none'", output);
         }
     }
 
@@ -176,9 +182,26 @@ namespace SPaDevToolkit.Tests
         [SPaParameter("count")]
         public override string Count { get; set; }
 
+        [SPaParameter("Unit", IsRequired = false)]
+        public string Unit { get; set; }
+
         public int Run(string command, out string output)
         {
-            throw new SPaCommandException("Counted " + Count);
+            throw new SPaCommandException("Counted " + Count + " " + Unit);
+        }
+    }
+
+    [SPaCommand("spa-nocount")]
+    public class NoCountCommand : ISPaCommandTemplate
+    {
+        public NoCountCommand(int count)
+        {
+        }
+
+        public int Run(string command, out string output)
+        {
+            output = string.Empty;
+            return 0;
         }
     }
 }

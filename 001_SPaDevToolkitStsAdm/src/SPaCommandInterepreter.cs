@@ -98,9 +98,10 @@ namespace SPaDevToolkit.StsAdm
 
                 SPaCommandAttribute spaCmdAttrib = null;
                 Object objCmd = null;
-                // An unknown command yields null here, and SetParameters then fails on it; that
-                // error is reported through the interpreter exception.
+                // An unknown command yields null here, and is reported as such.
                 objCmd = GetCommand(command, out spaCmdAttrib);
+                if (objCmd == null)
+                    throw new SPaCommandInterpreterException(string.Format("SPaDevToolkit Command Interpreter: Unknown command '{0}'", command));
                 // Properties must be filled before validation, because validation reads values and
                 // EnteredByUser from them.
                 SetParameters(objCmd, keyValues);
@@ -172,10 +173,13 @@ namespace SPaDevToolkit.StsAdm
                 }
 
             }
+            catch (SPaCommandInterpreterException)
+            {
+                // The missing-constructor exception thrown above reaches the user as it is.
+                throw;
+            }
             catch (Exception ex)
             {
-                // This also wraps the missing-constructor exception thrown above, which keeps it
-                // as the inner exception.
                 throw new SPaCommandInterpreterException(string.Format("SPaDevToolkit Command Interpreter: An unexpected error occured while initializing the command class for this command"), ex);
 
             }
@@ -185,7 +189,7 @@ namespace SPaDevToolkit.StsAdm
         private void SetParameters(Object command, StringDictionary keyValues)
         {
             // reset parameter collection first...
-            _Parameters = new Dictionary<string, SPaParameterInfo>();
+            _Parameters = new Dictionary<string, SPaParameterInfo>(StringComparer.OrdinalIgnoreCase);
 
             try
             {
@@ -271,8 +275,8 @@ namespace SPaDevToolkit.StsAdm
                         continue;
                     if (keyValue == "o")
                         continue;
-                    // Keys are compared with ordinal case, so names must match their spelling
-                    // after STSADM passes them in.
+                    // Keys are compared ignoring case, because the string dictionary holds them in
+                    // lowercase.
                     if (!_Parameters.ContainsKey(keyValue))
                     {
                         errorMessage += string.Format("Command line error. Invalid parameter: {0}.\r\n", keyValue);

@@ -13,11 +13,13 @@ namespace SPaDevToolkit.StsAdm
         public static string SharePointInstallationFolder()
         {
             RegistryKey hkeyLocalMachine = Registry.LocalMachine;
-            // The key is opened read-only and is never closed here.
-            RegistryKey spf = hkeyLocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools\Web Server Extensions\12.0", false);
-            if (spf == null)
-                return null;
-            return (string)spf.GetValue("Location", DefaultSharePointInstallFolder);
+            // The key is opened read-only and closed when the value is read.
+            using (RegistryKey spf = hkeyLocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools\Web Server Extensions\12.0", false))
+            {
+                if (spf == null)
+                    return null;
+                return (string)spf.GetValue("Location", DefaultSharePointInstallFolder);
+            }
 
         }
     }
