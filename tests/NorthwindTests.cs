@@ -72,6 +72,12 @@ namespace SPaDevToolkit.Tests
                 Assert.Equal(0, host.Stsadm("-o", "uninstallfeature", "-filename", Feature));
                 Assert.Empty(Objects(host, "SPaDevToolkit.Samples.Northwind."));
                 Assert.DoesNotContain(Assert.Single(Objects(host, "Microsoft.SharePoint.Administration.SPFarm")).Descendants("Entry"), e => (string)e.Attribute("Key") == "SPaDevToolkit.DiagnosticsArea.Northwind");
+
+                // Where the instances cannot be started (this machine is no longer a server of the farm), activation fails and leaves nothing.
+                string farmFile = Path.Combine(host.Hive, "farm.xml");
+                File.WriteAllText(farmFile, File.ReadAllText(farmFile).Replace("Name=\"" + (string)local.Attribute("Name") + "\"", "Name=\"SPWEB09\""));
+                Assert.NotEqual(0, host.Stsadm("-o", "activatefeature", "-filename", Feature, "-url", "http://127.0.0.1:8080"));
+                Assert.Empty(Objects(host, "SPaDevToolkit.Samples.Northwind."));
             }
         }
 

@@ -38,6 +38,7 @@ namespace Northwind.ServiceApplication
 
                 // Create the service object
                 var windsorService = (NorthwindService)farm.Services.GetValue<NorthwindService>();
+                bool serviceExisted = windsorService != null;
 
                 if (windsorService == null)
                 {
@@ -67,10 +68,10 @@ namespace Northwind.ServiceApplication
                     catch (Exception ex)
                     {
                         Logger.WriteException(ex, string.Format("Error creating {0}", NorthwindServiceProxy.DefaultName), 0, EventSeverity.Error, "Northwind", "Service");
-                        // The service is removed as well, even when it already existed before
-                        // activation.
+                        // The service is removed as well, unless it existed before activation.
                         factory.RemoveObject(windsorServiceProxy, false);
-                        factory.RemoveObject(windsorService, false);
+                        if (!serviceExisted)
+                            factory.RemoveObject(windsorService, false);
                         throw;
                     }
                     
@@ -106,13 +107,14 @@ namespace Northwind.ServiceApplication
                     }
                 }
 
-                // Any instance failure removes all instances, the proxy and the service, but
-                // activation still ends without an exception.
+                // Any instance failure removes all instances, the proxy and the service, and
+                // fails the activation.
                 if (errOccurredCreatingInstance)
                 {
                     factory.RemoveServiceInstances(windsorService, false);
                     factory.RemoveObject(windsorServiceProxy, false);
                     factory.RemoveObject(windsorService, false);
+                    throw new Exception(string.Format("Error creating {0} Instances. See the server log for details", NorthwindServiceInstance.DefaultName));
                 }
 
             }

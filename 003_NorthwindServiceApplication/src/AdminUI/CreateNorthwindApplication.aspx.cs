@@ -87,7 +87,7 @@ namespace Northwind.ServiceApplication.AdminUI
                     // script.
                     longOperation.EndScript("window.frameElement.commitPopup();");
                 }
-                catch (Exception ex)
+                catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
                 {
                     // Each object is set only after its create call returns, so only objects that
                     // exist are removed.
@@ -125,7 +125,7 @@ namespace Northwind.ServiceApplication.AdminUI
                     ServiceApplication.Update(serviceName, appPool, m_northwindDatabaseParameters);
                     longOperation.EndScript("window.frameElement.commitPopup();");
                 }
-                catch (Exception ex)
+                catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
                 {
                     throw new SPException("Failed to update Northwind Service Application", ex);
                 }
