@@ -116,7 +116,7 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
                     // Closes the popup and commits it only after every step has succeeded.
                     longOperation.EndScript("window.frameElement.commitPopup();");
                 }
-                catch (Exception ex)
+                catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
                 {
                     // The proxy is removed first because it refers to the application.
                     if (northwindApplicationProxy != null)

@@ -53,8 +53,7 @@ namespace Microsoft.SharePoint.WebControls
         {
             _Page.Response.Write("<script type=\"text/javascript\">" + script + "</script>");
             _Page.Response.Flush();
-            _Page.Response.SuppressContent = true;
-            System.Web.HttpContext.Current.ApplicationInstance.CompleteRequest();
+            _Page.Response.End();
         }
 
         public void Dispose()
