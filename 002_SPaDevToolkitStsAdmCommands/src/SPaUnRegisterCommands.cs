@@ -93,6 +93,7 @@ namespace SPaDevToolkit.StsAdm.Commands {
             }
             catch (Exception e) {
                 Console.WriteLine(string.Format("Error: An exception occurred while deleting the command configuration file: {0}", e.Message));
+                return false;
             }
 
             try {

@@ -92,9 +92,10 @@ namespace SPaDevToolkit.StsAdm.Commands
 			}
 			catch (Exception ex)
 			{
-				// If deleting the config file throws, the exception is reported and the method
-				// still goes on to remove the assembly.
+				// If deleting the config file throws, the exception is reported and the assembly
+				// stays in the GAC.
 				Console.WriteLine(string.Format("Error: An exception occurred while deleting the command configuration file: {0}", ex.Message));
+				return false;
 			}
 
 			try
