@@ -137,6 +137,7 @@ namespace SPaDevToolkit.Tests
             try
             {
                 Assert.Equal(15.5m, new SPaFieldCalculatedConverter().GetField(item, "Half", typeof(decimal), CultureInfo.InvariantCulture));
+                Assert.Equal(15.5m, SPaFieldConverter.GetCalculatedField(item, "Half", typeof(decimal)));
             }
             finally
             {
@@ -148,6 +149,7 @@ namespace SPaDevToolkit.Tests
             Assert.Equal(new[] { "Business", "Personal", "Other" }, choice.Choices);
             Assert.Equal(";#Green;#Blue;#", item["Colors"]);
             Assert.Equal(new[] { Color.Green, Color.Blue }, SPaFieldConverter.GetField<Color>(item, "Colors"));
+            Assert.Equal(new[] { Color.Green, Color.Blue }, (Color[])new SPaFieldMultiChoiceConverter().GetField(item, "Colors", typeof(Color[])));
             SPaLookupFieldValue place = SPaFieldConverter.GetLookupField(item, "Place");
             Assert.Equal(2, place.LookupID);
             Assert.Equal("Rome", place.LookupValue);
@@ -159,6 +161,10 @@ namespace SPaDevToolkit.Tests
             Assert.Equal(new[] { @"SPADEV\bob", @"SPADEV\administrator" }, SPaFieldConverter.GetMultiUserFieldLoginNameAsArray(item, "People"));
             Assert.Equal("Bob Stone,Administrator", SPaFieldConverter.GetMultiUserFieldDisplayNameAsString(item, "People"));
             Assert.Equal("http://example.org/review", SPaFieldConverter.GetUrlField(item, "Link"));
+            item["Half"] = "string;#Paris; Rome";
+            Assert.Equal("Paris; Rome", SPaFieldConverter.GetCalculatedField(item, "Half", typeof(string)));
+            item["People"] = @"7;#SPADEV\alice;#5;#Approvers";
+            Assert.Equal(@"SPADEV\alice,Approvers", SPaFieldConverter.GetMultiUserFieldLoginNameAsString(item, "People"));
             SPaFieldConverter urlConverter = new SPaFieldUrlConverter();
             Assert.True(urlConverter.CanGetField(item, "Link", typeof(string)));
 
@@ -224,6 +230,12 @@ namespace SPaDevToolkit.Tests
             read = TaskItem.GetListItem(TestFarm.Tasks, created.ID);
             Assert.Equal("Book the hotel", read.Title);
             Assert.Null(read.Status.Value);
+
+            // Nor an assignee.
+            created = TaskItem.CreateListItem(TestFarm.Tasks);
+            created.Title = "Find a sitter";
+            created.Save();
+            Assert.Null(TaskItem.GetListItem(TestFarm.Tasks, created.ID).AssignedTo);
         }
     }
 }

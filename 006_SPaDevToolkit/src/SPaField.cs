@@ -24,8 +24,10 @@ namespace SPaDevToolkit
     {
       _ID = field.Id;
       _InternalName = field.InternalName;
-      // Storing the list ID and web URL lets the list be reopened later without a live SPList.
-      _ParentList = new SPaListInfo(field.ParentList.ID, field.ParentList.ParentWeb.Url);
+      // Storing the list ID and web URL lets the list be reopened later without a live SPList. A
+      // site column has no list, and keeps none.
+      if (field.ParentList != null)
+        _ParentList = new SPaListInfo(field.ParentList.ID, field.ParentList.ParentWeb.Url);
     }
     #endregion Constructors 
 

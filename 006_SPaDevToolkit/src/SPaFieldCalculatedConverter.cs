@@ -41,7 +41,8 @@ namespace SPaDevToolkit
 
         public override object GetField(SPListItem listItem, string fieldName, System.Type destinationType)
         {
-            return GetField(listItem, fieldName, destinationType, CultureInfo.CurrentCulture);
+            // The stored value is in the invariant format, whatever the server's culture.
+            return GetField(listItem, fieldName, destinationType, CultureInfo.InvariantCulture);
         }
 
         public override object GetField(SPListItem listItem, string fieldName, System.Type destinationType, CultureInfo culture)
@@ -53,9 +54,10 @@ namespace SPaDevToolkit
                 {
                     SPFieldCalculated field = (SPFieldCalculated)listItem.Fields.GetFieldByInternalName(fieldName);
                     // The stored text is expected to be the result type, then ';', then '#' and
-                    // the value, for example "float;#12.5". Index 1 holds "#12.5", and removing
-                    // the first character leaves "12.5". Text with no ';' makes the indexer throw.
-                    string[] valueArray = ((string)listItem[fieldName]).Split(new char[] { ';' });
+                    // the value, for example "float;#12.5". Index 1 holds "#12.5" (with any further
+                    // ';' of a text value), and removing the first character leaves "12.5". Text
+                    // with no ';' makes the indexer throw.
+                    string[] valueArray = ((string)listItem[fieldName]).Split(new char[] { ';' }, 2);
                     fieldValue = valueArray[1].Remove(0, 1);
                 }
 

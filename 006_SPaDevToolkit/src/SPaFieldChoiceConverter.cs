@@ -65,11 +65,10 @@ namespace SPaDevToolkit
 				listItem[fieldName] = null;
 			else
 			{
-				if ((CanSetField(listItem, fieldName, value.GetType())))
+				if ((CanSetField(listItem, fieldName, value.GetType())) && Enum.IsDefined(value.GetType(), value))
 				{
 					// The enum name is stored, not its number. A value with no name, such as a
-					// combination of flags, makes GetName return null, and that is what gets
-					// stored.
+					// combination of flags, is refused below.
 					listItem[fieldName] = Enum.GetName(value.GetType(), value);
 				}
 				else

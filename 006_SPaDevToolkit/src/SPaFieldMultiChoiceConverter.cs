@@ -104,16 +104,15 @@ namespace SPaDevToolkit
 			if (CanGetField(listItem, fieldName, destinationType))
 			{
 				// An empty field gives an empty array instead of null.
-				if (listItem[fieldName] == null) return new Enum[] { };
+				if (listItem[fieldName] == null) return Array.CreateInstance(destinationType.GetElementType(), 0);
 
 				SPFieldMultiChoiceValue choiceValue = new SPFieldMultiChoiceValue((string)listItem[fieldName]);
-				// The result is an Enum[], not an array of the requested element type, so callers
-				// must cast each element.
-				Enum[] value = new Enum[choiceValue.Count];
+				// The result is an array of the requested element type.
+				Array value = Array.CreateInstance(destinationType.GetElementType(), choiceValue.Count);
 
 				for (int i = 0; i < choiceValue.Count; i++)
 				{
-					value[i] = (Enum)Enum.Parse(destinationType.GetElementType(), choiceValue[i]);
+					value.SetValue(Enum.Parse(destinationType.GetElementType(), choiceValue[i]), i);
 				}
 				return value;
 			}

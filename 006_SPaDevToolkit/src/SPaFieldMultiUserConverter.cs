@@ -114,10 +114,10 @@ namespace SPaDevToolkit
                 StringBuilder sb = new StringBuilder();
                 string strValue = String.Empty;
 
-                // Each login name is followed by a comma; the last comma is removed below, so two
-                // users "a" and "b" give "a,b".
+                // Each login name (a group's name for a group) is followed by a comma; the last
+                // comma is removed below, so two users "a" and "b" give "a,b".
                 foreach ( SPFieldUserValue userFieldValue in values )
-                    sb.Append(userFieldValue.User.LoginName).Append(",");
+                    sb.Append(userFieldValue.User != null ? userFieldValue.User.LoginName : userFieldValue.LookupValue).Append(",");
 
                 if (sb.Length > 0)
                     strValue = sb.Remove(sb.Length - 1, 1).ToString();

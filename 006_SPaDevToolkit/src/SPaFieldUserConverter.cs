@@ -78,7 +78,8 @@ namespace SPaDevToolkit
                 // The raw field value is parsed from its stored string form, so a value held in
                 // some other form makes the cast throw.
                 SPFieldUserValue userValue = new SPFieldUserValue(field.ParentList.ParentWeb, (string)listItem[fieldName]);
-                return userValue.User.LoginName;
+                // A group has no user; its name stands in for the login name.
+                return userValue.User != null ? userValue.User.LoginName : userValue.LookupValue;
             }
             else
                 throw new InvalidCastException();

@@ -89,6 +89,7 @@ namespace SPaDevToolkit
       }
       catch (Exception)
       {
+        throw;
       }
     }
 
@@ -129,10 +130,13 @@ namespace SPaDevToolkit
         using (SPWeb web = site.OpenWeb())
         {
           // AssignedTo must be a login name known to the web, because the stored value needs that
-          // user's ID.
-          SPUser user = web.AllUsers[AssignedTo];
-          SPFieldUserValue assign = new SPFieldUserValue(web, user.ID, AssignedTo);
-          SetTaskField("AssignedTo", assign, ht);
+          // user's ID. An unassigned task leaves it out of the update.
+          if (!string.IsNullOrEmpty(AssignedTo))
+          {
+            SPUser user = web.AllUsers[AssignedTo];
+            SPFieldUserValue assign = new SPFieldUserValue(web, user.ID, AssignedTo);
+            SetTaskField("AssignedTo", assign, ht);
+          }
         }
       }
 

@@ -2,6 +2,7 @@
 // their collections "id;#text;#id;#text", multi-choice ";#a;#b;#", URL "url, description".
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Microsoft.SharePoint
 {
@@ -85,11 +86,11 @@ namespace Microsoft.SharePoint
         }
 
         /// <summary>
-        /// The site user of the value's id.
+        /// The site user of the value's id; null where the value is a group.
         /// </summary>
         public SPUser User
         {
-            get { return _Web.SiteUsers.GetByID(LookupId); }
+            get { return _Web.SiteUsers.FirstOrDefault(u => u.ID == LookupId); }
         }
     }
 

@@ -62,7 +62,7 @@ namespace SPaDevToolkit.StsAdm.Commands
 					// Construct configuration file name
 					string configFileName;
 					if (string.IsNullOrEmpty(_ConfigurationName))
-						configFileName = "stsadmcommands." + _Filename.Replace(" ", "").Replace(".dll", "").Trim() + ".xml";
+						configFileName = "stsadmcommands." + Path.GetFileName(_Filename).Replace(" ", "").Replace(".dll", "").Trim() + ".xml";
 					else
 						configFileName = "stsadmcommands." + _ConfigurationName + ".xml";
 

@@ -327,10 +327,10 @@ namespace SPaDevToolkit.StsAdm.Commands
                     string strCommandConfigurationFile;
 
                     // Without a configuration name, the file name is derived from the assembly
-                    // file name with spaces and ".dll" removed, so "My Cmds.dll" becomes
+                    // file's own name with spaces and ".dll" removed, so "My Cmds.dll" becomes
                     // stsadmcommands.MyCmds.xml.
                     if (String.IsNullOrEmpty(_ConfigurationName))
-                        strCommandConfigurationFile = "stsadmcommands." + _Filename.Replace(" ", "").Replace(".dll","").Trim() + ".xml";
+                        strCommandConfigurationFile = "stsadmcommands." + System.IO.Path.GetFileName(_Filename).Replace(" ", "").Replace(".dll","").Trim() + ".xml";
                     else
                         strCommandConfigurationFile = "stsadmcommands." + _ConfigurationName + ".xml";
 

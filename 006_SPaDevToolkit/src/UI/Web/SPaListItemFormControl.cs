@@ -193,10 +193,9 @@ namespace SPaDevToolkit.UI.Web
     /// <param name="cancelButton">The cancel button on the form.</param>
     protected void RegsiterConfirmation(string confirmationMsg, string resultMsg, Button cancelButton)
     {
-      // Both messages are inserted into the script without escaping, so a double quote in either
-      // message ends the string literal early.
+      // Both messages are encoded as script strings, so quotes and line breaks in them stay text.
       string strScript = @"<script type=""text/javascript"" language=""Javascript"">"
-                            + "function doconfirm() { var answer = confirm(\""+ confirmationMsg +"\"); if(answer) { alert(\""+ resultMsg +"\");  window.location=\"\"; } } </script> ";
+                            + "function doconfirm() { var answer = confirm(\""+ System.Web.HttpUtility.JavaScriptStringEncode(confirmationMsg) +"\"); if(answer) { alert(\""+ System.Web.HttpUtility.JavaScriptStringEncode(resultMsg) +"\");  window.location=\"\"; } } </script> ";
 
       // The fixed key means only the first registration on a page is rendered.
       Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "ConfirmWithUser", strScript);
