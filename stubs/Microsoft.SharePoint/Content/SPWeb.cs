@@ -194,14 +194,6 @@ namespace Microsoft.SharePoint
             }
         }
 
-        public SPUser GetByID(int id)
-        {
-            SPUser user = _Users.FirstOrDefault(u => u.ID == id);
-            if (user == null)
-                throw new SPException("User cannot be found.");
-            return user;
-        }
-
         public IEnumerator<SPUser> GetEnumerator()
         {
             return _Users.GetEnumerator();
