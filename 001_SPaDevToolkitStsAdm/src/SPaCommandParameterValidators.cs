@@ -195,7 +195,7 @@ namespace SPaDevToolkit.StsAdm.Validators
             {
                 try
                 {
-                    Guid g = new Guid(value);
+                    new Guid(value);
                     return true;
                 }
                 catch (Exception)
@@ -346,10 +346,10 @@ namespace SPaDevToolkit.StsAdm.Validators
         {
             if (base.Validate(value))
             {
-                if (value.ToLower().Equals("true", StringComparison.InvariantCultureIgnoreCase))
+                if (value.Equals("true", StringComparison.InvariantCultureIgnoreCase))
                     return true;
                 else
-                    if (value.ToLower().Equals("false", StringComparison.InvariantCultureIgnoreCase))
+                    if (value.Equals("false", StringComparison.InvariantCultureIgnoreCase))
                         return true;
                     else
                         if ((value == "0") || (value == "1"))

@@ -12,9 +12,8 @@ namespace SPaDevToolkit.StsAdm
         /// </summary>
         public static string SharePointInstallationFolder()
         {
-            RegistryKey hkeyLocalMachine = Registry.LocalMachine;
             // The key is opened read-only and closed when the value is read.
-            using (RegistryKey spf = hkeyLocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools\Web Server Extensions\12.0", false))
+            using (RegistryKey spf = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools\Web Server Extensions\12.0", false))
             {
                 if (spf == null)
                     return null;

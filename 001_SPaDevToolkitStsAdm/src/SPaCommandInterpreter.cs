@@ -70,11 +70,10 @@ namespace SPaDevToolkit.StsAdm
         /// <returns></returns>
         public string GetHelpMessage(string command)
         {
-            SPaCommandAttribute spaCmdAttrib = null;
-            Object objCmd = null;
+            SPaCommandAttribute spaCmdAttrib;
             // Returns the fallback text when no class matches, because spaCmdAttrib stays null
             // then.
-            objCmd = GetCommand(command,out spaCmdAttrib);
+            Object objCmd = GetCommand(command,out spaCmdAttrib);
             if (objCmd==null)
                 return  "Command not found";
             return spaCmdAttrib.HelpMessage;
@@ -96,10 +95,9 @@ namespace SPaDevToolkit.StsAdm
                 if (keyValues.ContainsKey("debug"))
                     System.Diagnostics.Debugger.Launch();
 
-                SPaCommandAttribute spaCmdAttrib = null;
-                Object objCmd = null;
+                SPaCommandAttribute spaCmdAttrib;
                 // An unknown command yields null here, and is reported as such.
-                objCmd = GetCommand(command, out spaCmdAttrib);
+                Object objCmd = GetCommand(command, out spaCmdAttrib);
                 if (objCmd == null)
                     throw new SPaCommandInterpreterException(string.Format("SPaDevToolkit Command Interpreter: Unknown command '{0}'", command));
                 // Properties must be filled before validation, because validation reads values and
@@ -378,9 +376,9 @@ namespace SPaDevToolkit.StsAdm
                 // The command's own exception arrives wrapped by the reflection call.
                 throw tiex.InnerException;
             }
-            catch (SPaCommandException sppCmdEx)
+            catch (SPaCommandException spaCmdEx)
             {
-                throw sppCmdEx;
+                throw spaCmdEx;
             }
             catch (Exception ex)
             {
