@@ -151,10 +151,10 @@ namespace SPaDevToolkit.StsAdm.Commands {
                 }
 
                 foreach (PropertyInfo propertyInfo in propertyInfoArray) {
-                    object[] paramentoerAttObjects = propertyInfo.GetCustomAttributes(typeof (SPaParameterAttribute), false);
+                    object[] parameterAttObjects = propertyInfo.GetCustomAttributes(typeof (SPaParameterAttribute), false);
 
-                    if (paramentoerAttObjects.Length == 1) {
-                        SPaParameterAttribute paramAttrib = paramentoerAttObjects[0] as SPaParameterAttribute;
+                    if (parameterAttObjects.Length == 1) {
+                        SPaParameterAttribute paramAttrib = parameterAttObjects[0] as SPaParameterAttribute;
 
                         Parameter parameter = new Parameter();
                         // Null attribute values are skipped so the Parameter keeps whatever

@@ -14,17 +14,17 @@ namespace SPaDevToolkit.StsAdm.Commands.Utilities {
             // A Type argument means a static call on that type; any other object means an instance
             // call on its runtime type.
             bool IsType = (src is Type);
-            Type t = ((IsType == true) ? (src as Type) : src.GetType());
+            Type t = (IsType ? (src as Type) : src.GetType());
 
             // DeclaredOnly limits lookup to members declared on that exact type, so inherited
             // members cannot be invoked through this helper. Public and non-public members are
             // both reachable.
-            BindingFlags iFlags = BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | ((IsType == true) ? BindingFlags.Static : BindingFlags.Instance) | type;
+            BindingFlags iFlags = BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.NonPublic | (IsType ? BindingFlags.Static : BindingFlags.Instance) | type;
 
             // A static call requires a null target.
-            object TargetSrc = ((IsType == true) ? null : src);
+            object TargetSrc = (IsType ? null : src);
 
-            return (t.InvokeMember((String) strName, iFlags, null, TargetSrc, args));
+            return (t.InvokeMember(strName, iFlags, null, TargetSrc, args));
         }
 
         /// <summary>
