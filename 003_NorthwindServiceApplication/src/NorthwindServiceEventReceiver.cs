@@ -37,41 +37,41 @@ namespace Northwind.ServiceApplication
                 var farm = service.Farm;
 
                 // Create the service object
-                var windsorService = (NorthwindService)farm.Services.GetValue<NorthwindService>();
-                bool serviceExisted = windsorService != null;
+                var northwindService = farm.Services.GetValue<NorthwindService>();
+                bool serviceExisted = northwindService != null;
 
-                if (windsorService == null)
+                if (northwindService == null)
                 {
                     try
                     {
-                        windsorService = factory.CreateService();
+                        northwindService = factory.CreateService();
                     }
                     catch (Exception ex)
                     {
                         Logger.WriteException(ex, "Error creating Northwind Service", 0, EventSeverity.Error, "Northwind", "Service");
                         // Here the service variable is still null, because the create call threw.
-                        factory.RemoveObject(windsorService, false);
+                        factory.RemoveObject(northwindService, false);
                         throw;
                     }
 
                 }
                 
                // Create the service proxy
-                var windsorServiceProxy = (NorthwindServiceProxy) farm.ServiceProxies.GetValue<NorthwindServiceProxy>();
+                var northwindServiceProxy = farm.ServiceProxies.GetValue<NorthwindServiceProxy>();
 
-                if (windsorServiceProxy == null)
+                if (northwindServiceProxy == null)
                 {
                     try
                     {
-                        windsorServiceProxy = (NorthwindServiceProxy) factory.CreateServiceProxy(NorthwindServiceProxy.DefaultName);
+                        northwindServiceProxy = factory.CreateServiceProxy(NorthwindServiceProxy.DefaultName);
                     }
                     catch (Exception ex)
                     {
                         Logger.WriteException(ex, string.Format("Error creating {0}", NorthwindServiceProxy.DefaultName), 0, EventSeverity.Error, "Northwind", "Service");
                         // The service is removed as well, unless it existed before activation.
-                        factory.RemoveObject(windsorServiceProxy, false);
+                        factory.RemoveObject(northwindServiceProxy, false);
                         if (!serviceExisted)
-                            factory.RemoveObject(windsorService, false);
+                            factory.RemoveObject(northwindService, false);
                         throw;
                     }
                     
@@ -84,18 +84,18 @@ namespace Northwind.ServiceApplication
                 var servers = farm.Servers.Where(s => s.Role != SPServerRole.Invalid);
                 foreach (var server in servers)
                 {
-                    NorthwindServiceInstance windsorServiceInstance = null;
+                    NorthwindServiceInstance northwindServiceInstance = null;
 
                     try
                     {
-                        windsorServiceInstance = factory.CreateServiceInstance(NorthwindServiceInstance.DefaultName, server, windsorService);
+                        northwindServiceInstance = factory.CreateServiceInstance(NorthwindServiceInstance.DefaultName, server, northwindService);
                         // Saved on every server, but provisioned only on the server running this
                         // code.
-                        windsorServiceInstance.Update();
+                        northwindServiceInstance.Update();
 
                         if (SPServer.Local.Id == server.Id)
                         {                            
-                            windsorServiceInstance.Provision();
+                            northwindServiceInstance.Provision();
                         }
                     }
                     catch (Exception ex)
@@ -111,9 +111,9 @@ namespace Northwind.ServiceApplication
                 // fails the activation.
                 if (errOccurredCreatingInstance)
                 {
-                    factory.RemoveServiceInstances(windsorService, false);
-                    factory.RemoveObject(windsorServiceProxy, false);
-                    factory.RemoveObject(windsorService, false);
+                    factory.RemoveServiceInstances(northwindService, false);
+                    factory.RemoveObject(northwindServiceProxy, false);
+                    factory.RemoveObject(northwindService, false);
                     throw new Exception(string.Format("Error creating {0} Instances. See the server log for details", NorthwindServiceInstance.DefaultName));
                 }
 
