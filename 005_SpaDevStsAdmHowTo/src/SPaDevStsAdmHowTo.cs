@@ -25,7 +25,6 @@ namespace SpaDevStsAdmHowTo {
         /// rather than a nonzero code.
         /// </summary>
         public int Run(string command, out string output) {
-            int lRC = 0;
             output = null;
 
             // The SPSite is disposed when this block ends, so every value is read into the builder
@@ -53,7 +52,7 @@ namespace SpaDevStsAdmHowTo {
 
                 output = lSB.ToString();
 
-                return lRC;
+                return 0;
             }
         }
     }
