@@ -265,8 +265,7 @@ namespace SPaDevToolkit {
       return (string[])new SPaFieldMultiUserConverter().GetField(listItem, fieldName, typeof(string[]));
     }
     public static void SetMultiUserFieldLoginNameAsArray(SPListItem listItem, string fieldName, string[] value) {
-      SPaFieldMultiUserConverter converter = new SPaFieldMultiUserConverter();
-      converter.SetField(listItem, fieldName, value);
+      new SPaFieldMultiUserConverter().SetField(listItem, fieldName, value);
     }
     public static string GetMultiUserFieldLoginNameAsString(SPListItem listItem, string fieldName) {
       return (string)new SPaFieldMultiUserConverter().GetField(listItem, fieldName, typeof(string));
@@ -292,8 +291,7 @@ namespace SPaDevToolkit {
 
       // Joined with a bare comma, so a display name that has a comma in it cannot be split back
       // apart.
-      string result = string.Join(",", userList);
-      return result;
+      return string.Join(",", userList);
     }
     public static string GetUserFieldLoginName(SPListItem listItem, string fieldName) {
       return (string)new SPaFieldUserConverter().GetField(listItem, fieldName, typeof(string));

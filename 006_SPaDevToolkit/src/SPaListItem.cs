@@ -189,10 +189,9 @@ namespace SPaDevToolkit
 					listItem.CreatedByDisplayName = SPaFieldConverter.GetUserFieldDisplayName(spListItem, "Author");
 					listItem.CreatedDate = SPaFieldConverter.GetDateTimeField(spListItem, "Created");
 
-					SPContentTypeId contentTypeId = spListItem.ContentType.Id;
 					// The content type ID is kept as a string so that Insert can turn it back into
 					// an SPContentTypeId.
-					listItem.ContentTypeID = contentTypeId.ToString();
+					listItem.ContentTypeID = spListItem.ContentType.Id.ToString();
 
 					listItem.SetProperties(spListItem);
 				}

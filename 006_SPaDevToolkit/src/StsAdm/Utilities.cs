@@ -16,8 +16,7 @@ namespace SPaDevToolkit.StsAdm
     {
       // Only the 12.0 key is read. When that key is missing, the method returns null, not the
       // default folder.
-      RegistryKey key = Registry.LocalMachine;
-      using (RegistryKey subkey = key.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools\Web Server Extensions\12.0", false))
+      using (RegistryKey subkey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Shared Tools\Web Server Extensions\12.0", false))
         // The default folder is used only when the key exists but has no "Location" value.
         return subkey == null ? null : ((string)subkey.GetValue("Location", DefaultSharePointInstallFolder));
     } 

@@ -13,7 +13,7 @@ namespace SPaDevToolkit.StsAdm.Validators
       if (base.Validate(value)) {
         // Any exception from the Guid constructor counts as an invalid value.
         try {
-          Guid result = new Guid(value);
+          new Guid(value);
           return true;
         }
         catch (Exception) {

@@ -14,9 +14,9 @@ namespace SPaDevToolkit.StsAdm.Validators
             if (base.Validate(value))
             {
                 // Check to see antoher boolean representation was given
-                if (value.ToLower().Equals("true", StringComparison.InvariantCultureIgnoreCase))
+                if (value.Equals("true", StringComparison.InvariantCultureIgnoreCase))
                     return true;
-                else if (value.ToLower().Equals("false", StringComparison.InvariantCultureIgnoreCase))
+                else if (value.Equals("false", StringComparison.InvariantCultureIgnoreCase))
                     return true;
                 else if (value == "0" || value == "1")
                     return true;

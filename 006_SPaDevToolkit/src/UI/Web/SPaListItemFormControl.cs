@@ -105,7 +105,7 @@ namespace SPaDevToolkit.UI.Web
         else
           _ListItem = SPaListItem<TItem>.CreateListItem(new SPaListInfo(_ListID, _WebUrl), _ContentTypeID);
 
-        ViewState[ViewState_ListItem] = (TItem)_ListItem;
+        ViewState[ViewState_ListItem] = _ListItem;
       }
     }
 
