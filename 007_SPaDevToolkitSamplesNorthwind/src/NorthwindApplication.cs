@@ -43,10 +43,10 @@ namespace SPaDevToolkit.Samples.Northwind
             string name,
             NorthwindService service,
             SPIisWebServiceApplicationPool applicationPool,
-            NorthwindDatabase NorthwindDatabase)
+            NorthwindDatabase northwindDatabase)
             : base(name, service, applicationPool)
         {
-            _NorthwindDatabase = NorthwindDatabase;
+            _NorthwindDatabase = northwindDatabase;
         }
 
         #endregion Constructors
@@ -250,8 +250,6 @@ namespace SPaDevToolkit.Samples.Northwind
             Logger.WriteTrace(string.Format("Updating service application '{0}'", Name), 0,
                                TraceSeverity.High, AreaNames.Northwind, CategoryNames.Service);
 
-            bool databaseNeedsToupdate = false;
-
             try
             {
                 // A newly created database object is saved before the application that refers to
@@ -259,7 +257,6 @@ namespace SPaDevToolkit.Samples.Northwind
                 if (_NorthwindDatabase != null && !_NorthwindDatabase.WasCreated)
                 {
                     _NorthwindDatabase.Update();
-                    databaseNeedsToupdate = true;
                 }
 
                 base.Update();
@@ -321,14 +318,14 @@ namespace SPaDevToolkit.Samples.Northwind
                     throw new InvalidOperationException(string.Format("Invalid service application name: {0}", reason));
                 }
 
-                NorthwindDatabase NorthwindDatabase;
+                NorthwindDatabase northwindDatabase;
 
                 try
                 {
-                    NothwindDatabaseManager manager = new NothwindDatabaseManager();
+                    NorthwindDatabaseManager manager = new NorthwindDatabaseManager();
                     // Only a duplicate-object error is translated, and its message names the
                     // requested database. Other errors propagate unchanged.
-                    NorthwindDatabase = manager.CreateDatabase<NorthwindDatabase>(northwindDatabaseParameters);
+                    northwindDatabase = manager.CreateDatabase<NorthwindDatabase>(northwindDatabaseParameters);
                 }
                 catch (SPDuplicateObjectException)
                 {
@@ -338,7 +335,7 @@ namespace SPaDevToolkit.Samples.Northwind
 
                 }
 
-                app = new NorthwindApplication(name, service, applicationPool, NorthwindDatabase);
+                app = new NorthwindApplication(name, service, applicationPool, northwindDatabase);
                 // The first save stores the new application. The second saves the HTTP and HTTPS
                 // endpoints added below.
                 app.Update();
@@ -379,7 +376,6 @@ namespace SPaDevToolkit.Samples.Northwind
             {
                 Name = name;
                 ApplicationPool = appPool;
-                string OriginalNorthwindDatabaseConnectionString = _NorthwindDatabase.DatabaseConnectionString;
 
                 if (northwindDatabaseParameters != null)
                 {

@@ -51,7 +51,7 @@ namespace SPaDevToolkit.Samples.Northwind
         public static string CreateServiceApplicationLink = @"/_admin/Northwind/CreateNorthwindApplication.aspx";
 
         public static string ServiceDefaultTypeName = "Northwind Service";
-        public static string ServiceDefaulttDisplayName = "Northwind Service";
+        public static string ServiceDefaultDisplayName = "Northwind Service";
 
 
         #endregion
@@ -71,7 +71,7 @@ namespace SPaDevToolkit.Samples.Northwind
         /// <value>The display name.</value>
         public override string DisplayName
         {
-            get { return ServiceDefaulttDisplayName; }
+            get { return ServiceDefaultDisplayName; }
         }
 
         /// <summary>
@@ -122,17 +122,17 @@ namespace SPaDevToolkit.Samples.Northwind
                 // The database name comes from the application name, e.g. "Sales" gives
                 // "Sales_Northwind". ResolveNameConflict lets the parameters settle on another
                 // name if that one is already taken.
-                SPDatabaseParameters NorthwindDb
+                SPDatabaseParameters northwindDatabaseParameters
                     = SPDatabaseParameters.CreateParameters(name + "_Northwind", SPDatabaseParameterOptions.ResolveNameConflict);
 
                 // Validated for a new database before the application exists, so bad parameters
                 // fail without leaving an application behind.
-                NorthwindDb.Validate(SPDatabaseValidation.CreateNew);
+                northwindDatabaseParameters.Validate(SPDatabaseValidation.CreateNew);
 
                 // A null provisioning context passes a null pool, and Create rejects a null pool
                 // with ArgumentNullException.
                 app = NorthwindApplication.Create(name, this, provisioningContext == null ? null : provisioningContext.IisWebServiceApplicationPool,
-                                               NorthwindDb);
+                                               northwindDatabaseParameters);
 
                 Logger.WriteTrace(string.Format("Finsinhed Creating service application '{0}' through service '{1}'", name, Name), 0,
                                TraceSeverity.High, AreaNames.Northwind, CategoryNames.Service);

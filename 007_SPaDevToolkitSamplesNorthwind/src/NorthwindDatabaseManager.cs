@@ -9,11 +9,11 @@ namespace SPaDevToolkit.Samples.Northwind
     /// Creates or attaches the single database a NorthwindApplication uses. NorthwindDatabase is
     /// the only type it builds.
     /// </summary>
-    internal class NothwindDatabaseManager : SPaDatabaseManager<NorthwindApplication, NorthwindService>
+    internal class NorthwindDatabaseManager : SPaDatabaseManager<NorthwindApplication, NorthwindService>
     {
         #region Constructors
 
-        public NothwindDatabaseManager() : base(){}
+        public NorthwindDatabaseManager() : base(){}
 
         #endregion
 
