@@ -47,7 +47,7 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            var dbSection = (ContentDatabaseSection)(object)dbSection_Northwind;
+            var dbSection = (ContentDatabaseSection)dbSection_Northwind;
             if (!IsPostBack)
             {
                 ShowHideDefaultProxyGroupDropDown();
@@ -55,7 +55,7 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
                 {
                     NorthwindApplication application = ServiceApplication;
                     txtBoxServiceName.Text = application.Name;
-                    ((IisWebServiceApplicationPoolSection)(object)appPoolSection).SetSelectedApplicationPool(application.ApplicationPool);
+                    ((IisWebServiceApplicationPoolSection)appPoolSection).SetSelectedApplicationPool(application.ApplicationPool);
                     dbSection.DatabaseServer = application.NorthwindDatabase.ServiceInstance.NormalizedDataSource;
                     dbSection.DatabaseName = application.NorthwindDatabase.Name;
                 }
@@ -87,7 +87,7 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
                     // Trimmed so stray spaces do not end up in the service application and proxy
                     // names.
                     var applicationName = txtBoxServiceName.Text.Trim();
-                    SPIisWebServiceApplicationPool spIisWebServiceApplicationPool = ((IisWebServiceApplicationPoolSection)(object)appPoolSection).GetOrCreateApplicationPool();
+                    SPIisWebServiceApplicationPool spIisWebServiceApplicationPool = ((IisWebServiceApplicationPoolSection)appPoolSection).GetOrCreateApplicationPool();
 
                     //Create the service application and provision it
                     northwindApplication = NorthwindApplication.Create(applicationName, NorthwindService.Local, spIisWebServiceApplicationPool, m_northwindDatabaseParameters);
@@ -151,7 +151,7 @@ namespace SPaDevToolkit.Samples.Northwind.AdminUI
                 longOperation.LeadingHTML = "Please wait while the service application is updated";
                 longOperation.Begin();
                 var applicationName = txtBoxServiceName.Text.Trim();
-                SPIisWebServiceApplicationPool spIisWebServiceApplicationPool = ((IisWebServiceApplicationPoolSection)(object)appPoolSection).GetOrCreateApplicationPool();
+                SPIisWebServiceApplicationPool spIisWebServiceApplicationPool = ((IisWebServiceApplicationPoolSection)appPoolSection).GetOrCreateApplicationPool();
 
 
                 ServiceApplication.Update(applicationName, spIisWebServiceApplicationPool, m_northwindDatabaseParameters);
