@@ -21,7 +21,7 @@ namespace SPaDevWorkflowSample
 
             // Fields are filled only on the first request; on postback the controls keep the
             // reviewer's entries instead of being reset from the stored item.
-            if (IsPostBack == false)
+            if (!IsPostBack)
             {
                 // An "Open" task has no decision yet, so no radio button is preselected and the
                 // required validator forces a choice.
