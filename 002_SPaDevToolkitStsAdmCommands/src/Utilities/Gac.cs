@@ -64,26 +64,26 @@ namespace SPaDevToolkit.StsAdm.Commands.Utilities {
             Type typAssemInfo = asmInstallerLib.GetType("Microsoft.CLRAdmin.AssemInfo");
 
             // Create an instance of AssemInfo with the assembly info and invoke RemoveAssemblyFromGac
-            object a = Activator.CreateInstance(typAssemInfo, true);
+            object assemInfo = Activator.CreateInstance(typAssemInfo, true);
             // Set assembly info
 
-            Reflection.SetField(a, "Name", new object[] { asmName });
-            Reflection.SetField(a, "Version", new object[] { myAsmVersion });
-            Reflection.SetField(a, "PublicKeyToken", new object[] { myAsmPubToken });
+            Reflection.SetField(assemInfo, "Name", new object[] { asmName });
+            Reflection.SetField(assemInfo, "Version", new object[] { myAsmVersion });
+            Reflection.SetField(assemInfo, "PublicKeyToken", new object[] { myAsmPubToken });
             // The Fusion name is the full name with ", processorArchitecture=MSIL" appended, so it
             // only describes an MSIL assembly.
-            Reflection.SetField(a, "sFusionName", new object[] {string.Format(CultureInfo.InvariantCulture, "{0}{1}", fullName, ", processorArchitecture=MSIL") });
+            Reflection.SetField(assemInfo, "sFusionName", new object[] {string.Format(CultureInfo.InvariantCulture, "{0}{1}", fullName, ", processorArchitecture=MSIL") });
             // AssemInfo is filled through its fields because the type is non-public and created
             // with its non-public constructor allowed.
-            Reflection.SetField(a, "nCacheType", new object[] { (uint) 2 });
+            Reflection.SetField(assemInfo, "nCacheType", new object[] { (uint) 2 });
 
-            bool reason = (bool)Reflection.InvokeMember(typFusion, "RemoveAssemblyFromGac", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.InvokeMethod, new object[] { a });
+            bool returnValue = (bool)Reflection.InvokeMember(typFusion, "RemoveAssemblyFromGac", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.InvokeMethod, new object[] { assemInfo });
 
-            if (!reason)
+            if (!returnValue)
             {
                 // The message can only ever show False, as the call returns a bool rather than a
                 // code.
-                throw new Exception(string.Format(CultureInfo.InvariantCulture, "Assembly could not be uninstalled from GAC. Error code returned was {0}", reason.ToString()));
+                throw new Exception(string.Format(CultureInfo.InvariantCulture, "Assembly could not be uninstalled from GAC. Error code returned was {0}", returnValue.ToString()));
             }
         }
     }
