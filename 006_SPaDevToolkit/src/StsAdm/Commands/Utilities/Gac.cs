@@ -46,7 +46,7 @@ namespace SPaDevToolkit.StsAdm.Commands.Utilities
             Type assemblyTypeFusion = assemblyMicrosoftClrAdmin.GetType("Microsoft.CLRAdmin.Fusion");
             Type assemblyTypeAssemblyInfo = assemblyMicrosoftClrAdmin.GetType("Microsoft.CLRAdmin.AssemInfo");
 
-            // Stage 1 - Create an instance of AssemblyInfo and populate it
+            // Create an instance of AssemblyInfo and populate it
             object assemInfo = Activator.CreateInstance(assemblyTypeAssemblyInfo, true);
 
             BindingFlags bindingFlags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetField;
